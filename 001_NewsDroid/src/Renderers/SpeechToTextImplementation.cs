@@ -1,0 +1,58 @@
+using Android.Content;
+using Android.Speech;
+using News.Models;
+using Plugin.CurrentActivity;
+using static Android.Speech.RecognitionService;
+
+namespace News.Droid.Renderers
+{
+    /// <summary>
+    /// Implementation for Feature
+    /// </summary>
+    public class SpeechToTextImplementation : ISpeechToText
+    {
+        readonly int VOICE = 10;
+
+        Android.App.Activity _activity;
+
+        public SpeechToTextImplementation()
+        {
+            // Captures the activity current at construction; a later activity will not receive the
+            // recognition result.
+            _activity = CrossCurrentActivity.Current.Activity;
+        }
+
+        public void StartSpeechToText()
+        {
+            StartRecordingAndRecognizing();
+        }
+
+        void StartRecordingAndRecognizing()
+        {
+            // Compares the feature name constant with its own value, so this is no check that the
+            // device has a microphone.
+            string rec = Android.Content.PM.PackageManager.FeatureMicrophone;
+            if (rec != "android.hardware.microphone")
+            {
+                return;
+            }
+            
+            var voiceIntent = new Intent(RecognizerIntent.ActionRecognizeSpeech);
+            voiceIntent.PutExtra(RecognizerIntent.ExtraLanguageModel, RecognizerIntent.LanguageModelFreeForm);
+            voiceIntent.PutExtra(RecognizerIntent.ExtraPrompt, "Speak now");
+            // 500 ms of silence ends input, and with ExtraMaxResults 1 only the best match is
+            // returned.
+            voiceIntent.PutExtra(RecognizerIntent.ExtraSpeechInputCompleteSilenceLengthMillis, 500);
+            voiceIntent.PutExtra(RecognizerIntent.ExtraSpeechInputPossiblyCompleteSilenceLengthMillis, 500);
+            voiceIntent.PutExtra(RecognizerIntent.ExtraSpeechInputMinimumLengthMillis, 500);
+            voiceIntent.PutExtra(RecognizerIntent.ExtraMaxResults, 1);
+            voiceIntent.PutExtra(RecognizerIntent.ExtraLanguage, Java.Util.Locale.Default);
+            // The result comes back to the activity's OnActivityResult with request code 10.
+            _activity.StartActivityForResult(voiceIntent, VOICE);
+        }
+
+        public void StopSpeechToText()
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+#pragma warning disable 1591
+
+#pragma warning restore 1591
+
+namespace News.Droid
+{
+	public partial class Resource
+	{
+		
+		public partial class Dimension
+		{
+			static Dimension() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Dimension() {
+			}
+		}
+	}
+}
+#pragma warning restore 1591
