@@ -14,6 +14,7 @@ using Xamarin.Forms.Platform.Android;
 using Device = Xamarin.Forms.Device;
 using WebView = Android.Webkit.WebView;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(News.Controls.ExtendedWebView), typeof(News.Droid.ExtendedWebViewRenderer))]
 namespace News.Droid
 {
     public class ExtendedWebViewRenderer : WebViewRenderer

@@ -7,7 +7,6 @@ using Com.Krux.Androidsdk.Aggregator;
 using Microsoft.AppCenter.Analytics;
 using Plugin.CurrentActivity;
 using Plugin.FirebasePushNotification;
-using TritonSDK;
 namespace News.Droid
 {
     /// <summary>

@@ -4,6 +4,7 @@ using Com.Krux.Androidsdk.Aggregator;
 using News.Services;
 using System.Collections.Generic;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Helpers.KruxManager))]
 namespace News.Droid.Helpers
 {
     public class KruxManager : IKruxManager

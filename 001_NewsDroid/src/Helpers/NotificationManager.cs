@@ -2,6 +2,7 @@ using News.Services;
 using Plugin.FirebasePushNotification;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Helpers.NotificationManager))]
 namespace News.Droid.Helpers
 {
     /// <summary>

@@ -4,6 +4,7 @@ using News.Models;
 using System;
 using System.Threading;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Renderers.AdvertisementInfoRenderer))]
 namespace News.Droid.Renderers
 {
     public class AdvertisementInfoRenderer : IAdInfo

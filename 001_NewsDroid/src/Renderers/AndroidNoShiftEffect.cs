@@ -3,6 +3,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AResource = Android.Resource;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("News")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(News.Droid.Renderers.AndroidNoShiftEffect), "NoShiftEffect")]
 namespace News.Droid.Renderers
 {
     public class AndroidNoShiftEffect : PlatformEffect

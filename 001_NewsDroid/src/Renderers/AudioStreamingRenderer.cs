@@ -19,6 +19,7 @@ using News.Views;
 using Android.Views;
 using Plugin.FirebasePushNotification;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Renderers.AudioStreamingRenderer))]
 namespace News.Droid.Renderers
 {
     public class AudioStreamingRenderer : IAudioStreaming

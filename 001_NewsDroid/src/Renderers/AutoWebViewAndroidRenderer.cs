@@ -8,6 +8,7 @@ using News.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(News.Controls.AutoWebView), typeof(News.Droid.Renderers.AutoWebViewAndroidRenderer))]
 namespace News.Droid.Renderers
 {
     /// <summary>

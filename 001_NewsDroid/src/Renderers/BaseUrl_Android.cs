@@ -1,5 +1,6 @@
 using News.Models;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Renderers.BaseUrl_Android))]
 namespace News.Droid.Renderers
 {
     /// <summary>

@@ -3,6 +3,7 @@ using Xamarin.Forms.Platform.Android;
 using Android.Content;
 using News.Controls;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(News.Controls.CustomAutoScroll), typeof(News.Droid.Renderers.CustomAutoScrollRenderer))]
 namespace News.Droid.Renderers
 {
     public class CustomAutoScrollRenderer : ScrollViewRenderer

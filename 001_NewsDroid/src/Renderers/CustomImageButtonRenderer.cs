@@ -4,6 +4,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.Widget;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.ImageButton), typeof(News.Droid.Renderers.CustomImageButtonRenderer))]
 namespace News.Droid.Renderers
 {
     public class CustomImageButtonRenderer : ImageButtonRenderer

@@ -4,6 +4,7 @@ using Android.Graphics;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(News.Controls.CustomProgressBar), typeof(News.Droid.Renderers.CustomProgressBarRenderer))]
 namespace News.Droid.Renderers
 {
     public class CustomProgressBarRenderer : ProgressBarRenderer

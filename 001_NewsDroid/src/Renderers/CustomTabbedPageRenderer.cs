@@ -21,6 +21,7 @@ using Button = Android.Widget.Button;
 using ProgressBar = Android.Widget.ProgressBar;
 using RelativeLayout = Android.Widget.RelativeLayout;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(News.Renderers.CustomTabbedPage), typeof(News.Droid.Renderers.CustomTabbedPageRenderer))]
 namespace News.Droid.Renderers
 {
     /// <summary>

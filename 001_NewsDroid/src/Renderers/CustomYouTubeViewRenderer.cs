@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(News.Controls.CustomVideoView), typeof(News.Droid.Renderers.CustomYouTubeViewRenderer))]
 namespace News.Droid.Renderers
 {
     /// <summary>

@@ -2,6 +2,7 @@ using News.Models;
 using Android.OS;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Renderers.DeviceLevelRenderer))]
 namespace News.Droid.Renderers
 {
     public class DeviceLevelRenderer : IDeviceLevel

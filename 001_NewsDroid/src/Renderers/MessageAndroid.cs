@@ -5,6 +5,7 @@ using Android.App;
 using Xamarin.Forms;
 using Application = Android.App.Application;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Renderers.MessageAndroid))]
 namespace News.Droid.Renderers
 {
     /// <summary>

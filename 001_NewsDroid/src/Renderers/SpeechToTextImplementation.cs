@@ -4,6 +4,7 @@ using News.Models;
 using Plugin.CurrentActivity;
 using static Android.Speech.RecognitionService;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Renderers.SpeechToTextImplementation))]
 namespace News.Droid.Renderers
 {
     /// <summary>

@@ -1,6 +1,7 @@
 using News.Models;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Renderers.StatusBarAndroid))]
 namespace News.Droid.Renderers
 {
     public class StatusBarAndroid : IStatusBar

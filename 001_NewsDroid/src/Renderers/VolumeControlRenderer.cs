@@ -4,6 +4,7 @@ using Android.Media;
 using News.Models;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(News.Droid.Renderers.VolumeControlRenderer))]
 namespace News.Droid.Renderers
 {
     public class VolumeControlRenderer : IVolumeControl

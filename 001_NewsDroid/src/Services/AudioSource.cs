@@ -3,6 +3,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.Media;
 using Android.OS;
+using Android.Runtime;
 using Android.Views;
 using AndroidX.Core.App;
 using News.Models;
@@ -549,7 +550,7 @@ namespace News.Droid.Services
                     builder.AddAction(GenerateActionCompat(Android.Resource.Drawable.IcMediaFf, "Forward", NotificationController.ActionForward));
                 }
 
-                builder.AddAction(GenerateActionCompat(Android.Resource.Drawable.IcMediaStop, "Stop", NotificationController.ActionStop));
+                builder.AddAction(GenerateActionCompat(Resource.Drawable.stop, "Stop", NotificationController.ActionStop));
             }
             catch (Java.Lang.Exception e)
             {

@@ -118,7 +118,7 @@ namespace News.Droid.Services
             }
         }
         // None is reported until a playback state has been published to the session.
-        public MediaSession.PlaybackStateCode MediaPlayerState => _mediaControllerCompat.PlaybackState == null ?
+        public PlaybackStateCode MediaPlayerState => _mediaControllerCompat.PlaybackState == null ?
                                 PlaybackStateCode.None :
                                 _mediaControllerCompat.PlaybackState.State;
 
