@@ -183,6 +183,24 @@ namespace Stubs.Device
                 WebViews.CallBridge(web, call.Substring(0, dot), call.Substring(dot + 1), arg);
         }
 
+        /// <summary>The video in the page on screen asks for fullscreen (on) or leaves it (off).</summary>
+        void Fullscreen(bool on)
+        {
+            var web = WebViews.All.LastOrDefault(w => w.WebChromeClient != null);
+            if (web == null)
+            {
+                output.WriteLine("no web view on screen");
+                return;
+            }
+            MainThread.Run(() =>
+            {
+                if (on)
+                    web.WebChromeClient.OnShowCustomView(new Android.Widget.FrameLayout(web.Context), null);
+                else
+                    web.WebChromeClient.OnHideCustomView();
+            });
+        }
+
         /// <summary>Shared code calls a DependencyService interface; prints the result.</summary>
         void Call(string text)
         {

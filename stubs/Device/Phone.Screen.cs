@@ -19,7 +19,7 @@ namespace Stubs.Device
                 output.WriteLine($"activity: {activity.GetType().Name} theme={AndroidSystem.ThemeName(activity)} orientation={activity.RequestedOrientation} statusbar={activity.Window.StatusBarColor} ui-flags={(int)activity.Window.DecorView.SystemUiVisibility}");
             }
             var metrics = AndroidSystem.Application.Resources.DisplayMetrics;
-            output.WriteLine($"display: {metrics.WidthPixels}x{metrics.HeightPixels} sdk={AndroidSystem.Sdk} {(AndroidSystem.IsTablet ? "tablet" : "phone")}");
+            output.WriteLine($"display: {metrics.WidthPixels}x{metrics.HeightPixels} sdk={AndroidSystem.Sdk} {(AndroidSystem.IsTablet ? "tablet" : "phone")} held {(AndroidSystem.DeviceLandscape ? "landscape" : "portrait")}");
             MainThread.Run(() =>
             {
                 var page = Stubs.Forms.Screen.Current;

@@ -97,6 +97,7 @@ namespace Stubs.Device
                     case "focus": Focus(rest); break;
                     case "rotate": AndroidSystem.Rotate(); break;
                     case "js": Js(rest); break;
+                    case "fullscreen": Fullscreen(rest == "on"); break;
                     case "call": Call(rest); break;
                     case "wait": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture))); break;
                     default: output.WriteLine("unknown command: " + verb); return true;

@@ -112,7 +112,7 @@ namespace Stubs.Os
         public static System.Reflection.Assembly App { get; private set; }
         public static int Sdk { get; private set; } = 33;
         public static bool IsTablet { get; private set; }
-        public static string PackageName { get; set; } = "com.example.app";
+        public static string PackageName { get; set; }
         public static Application Application { get; private set; }
         public static Activity CurrentActivity { get { lock (activities) return activities.LastOrDefault(); } }
         public static IReadOnlyList<Activity> Activities { get { lock (activities) return activities.ToList(); } }

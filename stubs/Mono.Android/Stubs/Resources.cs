@@ -41,6 +41,7 @@ namespace Stubs.Os
                     var pkg = File.Exists(manifest) ? (string)XDocument.Load(manifest).Root.Attribute("package") : null;
                     if (!string.IsNullOrEmpty(pkg)) PackageName = pkg;
                 }
+                PackageName ??= App?.GetName().Name.ToLowerInvariant();
             }
         }
 
