@@ -17,7 +17,7 @@ using Android.Widget;
 
 namespace Stubs.Os
 {
-    public static class ServiceHost
+    internal static class ServiceHost
     {
         sealed class Record
         {
@@ -141,7 +141,7 @@ namespace Stubs.Os
         }
     }
 
-    public static class Inflater
+    internal static class Inflater
     {
         static readonly XNamespace A = "http://schemas.android.com/apk/res/android";
 

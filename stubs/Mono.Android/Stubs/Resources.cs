@@ -10,7 +10,10 @@ namespace Stubs.Os
 {
     public static partial class AndroidSystem
     {
-        static readonly Dictionary<int, (string kind, string name)> ids = new Dictionary<int, (string, string)>();
+        // An id can name several resources: the tracked Resource*.Designer.cs pieces keep old values that the
+        // generated ones reuse. Lookups prefer the candidate that the res folders really hold.
+        static readonly Dictionary<int, List<(string kind, string name)>> ids = new Dictionary<int, List<(string, string)>>();
+        static readonly HashSet<string> present = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, int> names = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, string> strings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         public static string ResourceDirectory { get; private set; }
@@ -21,22 +24,39 @@ namespace Stubs.Os
             ResourceClass = resourceClass; ResourceDirectory = resDir;
             lock (ids)
             {
-                ids.Clear(); names.Clear(); strings.Clear();
+                ids.Clear(); names.Clear(); strings.Clear(); present.Clear();
                 foreach (var nested in resourceClass?.GetNestedTypes() ?? Type.EmptyTypes)
                 {
                     var kind = Kind(nested.Name);
                     foreach (var f in nested.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int)))
                     {
                         var id = (int)f.GetValue(null);
-                        if (kind != "styleable" && !ids.ContainsKey(id)) ids[id] = (kind, f.Name);
+                        if (kind == "styleable") continue;
+                        if (!ids.TryGetValue(id, out var list)) ids[id] = list = new List<(string, string)>();
+                        list.Add((kind, f.Name));
                         names[kind + "/" + f.Name] = id;
                     }
                 }
                 if (resDir != null && Directory.Exists(resDir))
                 {
-                    foreach (var file in Directory.GetDirectories(resDir).Where(d => Path.GetFileName(d).Equals("values", StringComparison.OrdinalIgnoreCase)).SelectMany(d => Directory.GetFiles(d, "*.xml")))
-                        foreach (var e in XDocument.Load(file).Root.Elements("string"))
-                            strings[(string)e.Attribute("name")] = Unescape(e.Value);
+                    foreach (var dir in Directory.GetDirectories(resDir))
+                    {
+                        var kindDir = Path.GetFileName(dir).Split('-')[0].ToLowerInvariant();
+                        foreach (var file in Directory.GetFiles(dir))
+                        {
+                            present.Add(kindDir + "/" + Path.GetFileName(file).Split('.')[0]);
+                            if (!file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase)) continue;
+                            var text = File.ReadAllText(file);
+                            foreach (var m in System.Text.RegularExpressions.Regex.Matches(text, "@\\+id/(\\w+)").Cast<System.Text.RegularExpressions.Match>()) present.Add("id/" + m.Groups[1].Value);
+                            if (kindDir != "values") continue;
+                            foreach (var e in XDocument.Parse(text).Root.Elements())
+                            {
+                                var n = ((string)e.Attribute("name") ?? "").Replace('.', '_');
+                                present.Add(e.Name.LocalName + "/" + n);
+                                if (e.Name.LocalName == "string") strings[n] = Unescape(e.Value);
+                            }
+                        }
+                    }
                     var manifest = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(resDir).TrimEnd(Path.DirectorySeparatorChar)), "Properties", "AndroidManifest.xml");
                     var pkg = File.Exists(manifest) ? (string)XDocument.Load(manifest).Root.Attribute("package") : null;
                     if (!string.IsNullOrEmpty(pkg)) PackageName = pkg;
@@ -64,16 +84,23 @@ namespace Stubs.Os
             return s.Replace("\\n", "\n").Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\@", "@");
         }
 
+        static IEnumerable<(string kind, string name)> Candidates(int id)
+        {
+            lock (ids) return ids.TryGetValue(id, out var l) ? l.OrderBy(r => present.Contains(r.kind + "/" + r.name) ? 0 : 1).ToList() : new List<(string, string)>();
+        }
+
         public static string ResourceName(int id, bool withKind = false)
         {
-            lock (ids) return ids.TryGetValue(id, out var r) ? (withKind ? r.kind + "/" + r.name : r.name) : "0x" + id.ToString("x8");
+            foreach (var r in Candidates(id)) return withKind ? r.kind + "/" + r.name : r.name;
+            return "0x" + id.ToString("x8");
         }
 
         public static int ResourceId(string kind, string name) { lock (ids) return names.TryGetValue(kind + "/" + name, out var id) ? id : 0; }
 
         internal static string GetString(int id)
         {
-            lock (ids) return ids.TryGetValue(id, out var r) && r.kind == "string" && strings.TryGetValue(r.name, out var v) ? v : null;
+            foreach (var r in Candidates(id)) if (r.kind == "string" && strings.TryGetValue(r.name, out var v)) return v;
+            return null;
         }
 
         internal static string ResolveString(string value)
@@ -84,15 +111,14 @@ namespace Stubs.Os
 
         public static string ResourceFile(int id)
         {
-            (string kind, string name) r;
-            lock (ids) if (!ids.TryGetValue(id, out r)) return null;
             var dir = ResourceDirectory;
             if (dir == null || !Directory.Exists(dir)) return null;
-            return Directory.GetDirectories(dir)
-                .Where(d => { var n = Path.GetFileName(d).ToLowerInvariant(); return n == r.kind || n.StartsWith(r.kind + "-"); })
+            return Candidates(id).Select(r => Directory.GetDirectories(dir)
+                .Where(d => Path.GetFileName(d).Split('-')[0].Equals(r.kind, StringComparison.OrdinalIgnoreCase))
                 .OrderBy(d => d.Length)
                 .SelectMany(d => Directory.GetFiles(d))
-                .FirstOrDefault(f => string.Equals(Path.GetFileName(f).Split('.')[0], r.name, StringComparison.OrdinalIgnoreCase));
+                .FirstOrDefault(f => string.Equals(Path.GetFileName(f).Split('.')[0], r.name, StringComparison.OrdinalIgnoreCase)))
+                .FirstOrDefault(f => f != null);
         }
 
         /// <summary>Theme name an activity or context was given (attribute Theme or SetTheme).</summary>
