@@ -130,7 +130,7 @@ namespace News
             var n = _notification;
             if (n == null || Current?.MainPage == null || NavigationService == null) return;
             _notification = null;
-            Log($"Push opened: itemId={n.ItemId} url={n.Url} videoId={n.VideoId} area={n.NotificationArea}");
+            Log("Push opened: " + Newtonsoft.Json.JsonConvert.SerializeObject(n));
             var id = n.ItemId;
             if (string.IsNullOrEmpty(id) && !string.IsNullOrEmpty(n.Url) && IsPathDeeplinkApproved(n.Url)) id = ArticleIdFromUrl(n.Url);
             if (!string.IsNullOrEmpty(id)) OpenArticlePage(id, PagesType.ArticlePage, n.Url);
@@ -144,8 +144,7 @@ namespace News
         {
             if (!Uri.TryCreate(url, UriKind.Absolute, out var uri) || (uri.Scheme != "https" && uri.Scheme != "http")) return false;
             var host = uri.Host.ToLowerInvariant();
-            if (host == AppLinkHost) return true;
-            if (host != new Uri(Constants.NewsWebsiteDomain).Host) return false;
+            if (host != AppLinkHost && host != new Uri(Constants.NewsWebsiteDomain).Host) return false;
             var path = uri.AbsolutePath;
             return Sections.Any(s => path.StartsWith("/" + s + "/") || path.StartsWith("/amp/" + s + "/"));
         }

@@ -91,6 +91,7 @@ namespace Stubs.Device
                     case "open": AndroidSystem.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(rest))); break;
                     case "push": Stubs.Push.Receive(ParsePairs(Split(rest))); break;
                     case "push-tap": AndroidSystem.StartActivity(Stubs.Push.TapIntent(ParsePairs(Split(rest)))); break;
+                    case "push-dismiss": Stubs.Push.Dismiss(ParsePairs(Split(rest))); break;
                     case "say": Say(rest); break;
                     case "notification": Notification(rest); break;
                     case "media": Media(rest); break;
