@@ -92,6 +92,9 @@ namespace Stubs.Jvm
                 AppDomain.CurrentDomain.AssemblyLoad += (s, e) => { if (Index(e.LoadedAssembly) && started) RunTypeRegistrations(e.LoadedAssembly); };
                 var queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
                 var seen = new HashSet<string>(queue.Select(a => a.GetName().Name));
+                // The class path: every assembly beside the app, as every class of an APK is loadable.
+                foreach (var f in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+                    try { var n = AssemblyName.GetAssemblyName(f); if (!Skip(n.Name) && seen.Add(n.Name)) queue.Enqueue(Assembly.Load(n)); } catch (Exception) { }
                 while (queue.Count > 0)
                 {
                     var a = queue.Dequeue();
@@ -507,10 +510,35 @@ namespace Stubs.Jvm
             return e switch
             {
                 string s => s,
+                bool b => b ? "true" : "false",
+                double d => JavaDouble(d, d.ToString("R", CultureInfo.InvariantCulture)),
+                float f => JavaDouble(f, f.ToString("R", CultureInfo.InvariantCulture)),
                 JavaInstance ji when ji.GetType() != typeof(JavaInstance) || PeerOf(h) == null => ji.ToString(),
                 IConvertible c => c.ToString(CultureInfo.InvariantCulture),
                 _ => null,
             };
+        }
+
+        // Java's Double/Float.toString of the shortest digits r: at least one fraction digit, "E" notation outside [1e-3, 1e7).
+        static string JavaDouble(double d, string r)
+        {
+            if (double.IsNaN(d) || double.IsInfinity(d)) return double.IsNaN(d) ? "NaN" : d > 0 ? "Infinity" : "-Infinity";
+            if (d == 0) return 1 / d < 0 ? "-0.0" : "0.0";
+            double a = Math.Abs(d);
+            if (a >= 1e-3 && a < 1e7) return r.Contains('.') ? r : r + ".0";
+            var u = r.TrimStart('-');
+            int e = u.IndexOf('E'), exp;
+            string digits;
+            if (e >= 0) { exp = int.Parse(u.Substring(e + 1), CultureInfo.InvariantCulture); digits = u.Substring(0, e).Replace(".", ""); }
+            else
+            {
+                var parts = (u + ".").Split('.');
+                int z = parts[0] != "0" ? 0 : parts[1].Length - parts[1].TrimStart('0').Length;
+                exp = parts[0] != "0" ? parts[0].Length - 1 : -(z + 1);
+                digits = (parts[0] + parts[1]).TrimStart('0');
+            }
+            digits = digits.TrimEnd('0');
+            return (d < 0 ? "-" : "") + digits[0] + "." + (digits.Length > 1 ? digits.Substring(1) : "0") + "E" + exp;
         }
 
         internal static Array RawArray(IntPtr h) => (Array)Raw(h);
@@ -813,7 +841,7 @@ namespace Stubs.Jvm
             for (var t = type; t != null && t != m.DeclaringType; t = t.BaseType)
             {
                 var im = t.GetMethod(m.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, pt, null);
-                if (im != null && im.IsVirtual) return im.GetCustomAttribute<RegisterAttribute>() == null;
+                if (im != null && im.IsVirtual) return im.GetCustomAttribute<RegisterAttribute>(false) == null;
             }
             return false;
         }
