@@ -278,11 +278,10 @@ namespace News
 
         public static void EmptiedAudioStream() => Player?.EmptiedPlayer();
 
-        // Each player tick (position in seconds): the stream is loading while the position stays at 0.
+        // Each player tick (position in seconds): a position past 0 ends a buffering state still shown.
         public static void CheckAudioStreamIfStillLoading(int seconds)
         {
-            var loading = seconds <= 0;
-            if (loading != NavigationService.IsBuffering) NavigationService.OnAudioStreamBuffering(loading);
+            if (seconds > 0 && NavigationService.IsBuffering) NavigationService.OnAudioStreamBuffering(false);
         }
 
         public static AudioLiveStream GetAudioLiveStream() =>

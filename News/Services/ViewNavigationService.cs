@@ -91,6 +91,13 @@ namespace News.Services
             if (volume == null) return;
             Volume = volume.GetVolume();
             MaxVolume = volume.GetMax();
+            // Volume 0 mutes a playing stream: the native player pauses, and its paused state turns
+            // into the app-level pause (TritonService reads IsMuted).
+            if (Volume == 0 && App.IsAudioStreamOn && !App.IsAudioStreamHalted)
+            {
+                App.AudioService.IsMuted = true;
+                App.Dep<IAudioStreaming>()?.Pause();
+            }
             Modal<LivePage>()?.SetVolume(Volume, MaxVolume);
         });
 

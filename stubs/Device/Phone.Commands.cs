@@ -79,8 +79,13 @@ namespace Stubs.Device
         {
             if (view.Visibility != ViewStates.Visible)
                 return false;
+            // A touch on a view without a click listener falls through to the nearest clickable parent.
             if (view.Id > 0 && AndroidSystem.ResourceName(view.Id) == target || view is Android.Widget.TextView tv && tv.Text == target && view.Id > 0)
-                return view.PerformClick();
+            {
+                for (var v = view; v != null; v = v.Parent as Android.Views.View)
+                    if (v.PerformClick()) return true;
+                return false;
+            }
             if (view is ViewGroup group)
                 for (int i = group.ChildCount - 1; i >= 0; i--)
                     if (TapNative(group.GetChildAt(i), target))

@@ -93,7 +93,8 @@ namespace Stubs.Device
             if (name != null)
             {
                 var text = view is Android.Widget.TextView tv ? ": " + tv.Text : "";
-                output.WriteLine($"{indent}native {name}{text}");
+                var size = view.LayoutParameters is ViewGroup.LayoutParams p ? $" {p.Width}x{p.Height}" : "";
+                output.WriteLine($"{indent}native {name}{size}{text}");
             }
             if (view is ViewGroup group)
                 for (int i = 0; i < group.ChildCount; i++)

@@ -97,6 +97,7 @@ namespace Stubs.Device
                     case "media": Media(rest); break;
                     case "focus": Focus(rest); break;
                     case "rotate": AndroidSystem.Rotate(); break;
+                    case "network": AndroidSystem.Network(rest == "on"); break;
                     case "js": Js(rest); break;
                     case "fullscreen": Fullscreen(rest == "on"); break;
                     case "call": Call(rest); break;

@@ -70,7 +70,13 @@ namespace Stubs.Sdk
         int position, attempt;
         float volume = 1f;
 
-        public SeldaNix(Context context, Bundle settings) { this.context = context; this.settings = settings; }
+        public SeldaNix(Context context, Bundle settings)
+        {
+            this.context = context;
+            this.settings = settings;
+            // No data arrives without a network: the position stalls until it is back.
+            AndroidSystem.NetworkChanged += up => { lock (gate) { if (!up) clock.Stop(); else if (getState() == STATE_PLAYING) clock.Start(); } };
+        }
 
         public string StreamUrl => settings?.GetString("stream_url");
 
@@ -100,11 +106,21 @@ namespace Stubs.Sdk
             int mine = 0;
             if (!SetState(STATE_CONNECTING, () => getState() != STATE_RELEASED, () => mine = ++attempt)) return;
             Logcat.Write("SeldaNix", "connecting to " + StreamUrl + (settings.GetBoolean("timeshift_enabled") ? " (timeshift)" : ""));
-            Task.Delay(ConnectMillis).ContinueWith(_ =>
+            Task.Delay(ConnectMillis).ContinueWith(_ => Connected(mine));
+        }
+
+        void Connected(int mine)
+        {
+            // Without a network the connection waits until it is back.
+            if (!AndroidSystem.NetworkUp)
             {
-                try { SetState(STATE_PLAYING, () => attempt == mine && getState() == STATE_CONNECTING, () => clock.Restart()); }
-                catch (Exception e) { Logcat.Write("SeldaNix", "state listener threw: " + e); }
-            });
+                Action<bool> retry = null;
+                retry = up => { AndroidSystem.NetworkChanged -= retry; Connected(mine); };
+                AndroidSystem.NetworkChanged += retry;
+                return;
+            }
+            try { SetState(STATE_PLAYING, () => attempt == mine && getState() == STATE_CONNECTING, () => clock.Restart()); }
+            catch (Exception e) { Logcat.Write("SeldaNix", "state listener threw: " + e); }
         }
 
         public override void internalPause() =>

@@ -109,6 +109,16 @@ namespace Stubs.Os
         static Android.Net.Wifi.WifiManager wifi = new Android.Net.Wifi.WifiManager();
         static bool physicalLandscape, displayLandscape;
 
+        // The data connection: a stream player stops receiving (its position stalls) while it is down.
+        public static bool NetworkUp { get; private set; } = true;
+        public static event Action<bool> NetworkChanged;
+        public static void Network(bool up)
+        {
+            NetworkUp = up;
+            Logcat.Write("ConnectivityManager", "network " + (up ? "connected" : "lost"));
+            NetworkChanged?.Invoke(up);
+        }
+
         public static System.Reflection.Assembly App { get; private set; }
         public static int Sdk { get; private set; } = 33;
         public static bool IsTablet { get; private set; }
@@ -377,7 +387,7 @@ namespace Stubs.Os
             }
             ComponentName target;
             lock (audio.mediaButtonReceivers) target = audio.mediaButtonReceivers.LastOrDefault();
-            if (target == null) { Logcat.Write("MediaSessionService", "media key " + e.KeyCode + ": no session or receiver"); return; }
+            // No session and no registered receiver: the key goes to every receiver the manifest declares for it.
             var intent = new Intent(Intent.ActionMediaButton) { Component = target }.PutExtra(Intent.ExtraKeyEvent, e);
             Broadcast(intent);
         }
