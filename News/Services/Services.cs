@@ -70,6 +70,7 @@ namespace News.Services
         {
             var start = ((int)startSeconds).ToString(CultureInfo.InvariantCulture);
             var html = @"<!DOCTYPE html><html><head><meta name=""viewport"" content=""width=device-width, initial-scale=1"">
+<title>Video " + HttpUtility.HtmlEncode(videoId ?? "") + " from " + start + @" s</title>
 <style>body{margin:0;background:#000}#player{position:absolute;width:100%;height:100%}</style></head><body>
 <div id=""player""></div>
 <script src=""https://www.youtube.com/iframe_api""></script>

@@ -121,6 +121,9 @@ namespace News.Views
             } }));
         }
 
+        // Closing the page hides its video view, which stops the video.
+        protected override void OnClose() => Video.IsVisible = false;
+
         void Play()
         {
             Video.Stop = false;

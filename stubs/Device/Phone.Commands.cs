@@ -17,14 +17,14 @@ namespace Stubs.Device
 {
     public sealed partial class Phone
     {
-        /// <summary>Taps a Forms button, image button, list row or gesture target, else a native view.</summary>
+        /// <summary>Taps a link (URL) in the page's web view, or a Forms button, image button, list row or gesture target, else a native view.</summary>
         void Tap(string target)
         {
             bool done = false;
             MainThread.Run(() =>
             {
                 var page = Stubs.Forms.Screen.Current;
-                done = page != null && TapForms(page, target);
+                done = page != null && (target.Contains("://") ? TapLink(page, target) : TapForms(page, target));
                 if (!done && Stubs.Forms.Screen.Application?.MainPage is Page main && Stubs.Forms.Screen.GetRenderer(main) is ViewGroup native)
                     done = TapNative(native, target);
             });
@@ -73,6 +73,21 @@ namespace Stubs.Device
                 if (TapForms(child, target))
                     return true;
             return false;
+        }
+
+        /// <summary>A link in the web view on screen: its client decides where the link goes.</summary>
+        static bool TapLink(Element e, string url)
+        {
+            if (e is VisualElement v && !v.IsVisible)
+                return false;
+            if (e is TabbedPage t)
+                return t.CurrentPage != null && TapLink(t.CurrentPage, url);
+            if (e is Xamarin.Forms.WebView && Find<Android.Webkit.WebView>((Stubs.Forms.Screen.GetRenderer(e) as Xamarin.Forms.Platform.Android.IVisualElementRenderer)?.View) is Android.Webkit.WebView web)
+            {
+                WebViews.Click(web, url);
+                return true;
+            }
+            return ((IElementController)e).LogicalChildren.Any(c => TapLink(c, url));
         }
 
         static bool TapNative(Android.Views.View view, string target)

@@ -43,11 +43,14 @@ namespace Stubs.Device
             var renderer = Stubs.Forms.Screen.GetRenderer(e);
             var tag = renderer == null ? "" : $" <{renderer.GetType().Name}>";
             var id = string.IsNullOrEmpty(e.AutomationId) ? "" : $" #{e.AutomationId}";
+            var native = (renderer as Xamarin.Forms.Platform.Android.IVisualElementRenderer)?.View;
             string line = null;
             switch (e)
             {
                 case TabbedPage t:
-                    output.WriteLine($"{indent}{t.GetType().Name}{tag} tabs: " + string.Join(" | ", t.Children.Select(c => c == t.CurrentPage ? $"*{c.Title}*" : c.Title)));
+                    var bar = Find<Google.Android.Material.BottomNavigation.BottomNavigationView>(native);
+                    output.WriteLine($"{indent}{t.GetType().Name}{tag} tabs: " + string.Join(" | ", t.Children.Select(c => c == t.CurrentPage ? $"*{c.Title}*" : c.Title))
+                        + (bar == null ? "" : $" (label mode {bar.LabelVisibilityMode})"));
                     if (t.CurrentPage != null) Print(t.CurrentPage, indent + "  ");
                     return;
                 case NavigationPage n:
@@ -56,13 +59,21 @@ namespace Stubs.Device
                 case Page p: line = $"page {p.GetType().Name} \"{p.Title}\""; break;
                 case Label l: line = $"label: {l.Text}"; break;
                 case Button b: line = $"[{b.Text}]{(b.IsEnabled ? "" : " (disabled)")}"; break;
-                case ImageButton ib: line = $"[image button]"; break;
+                case ImageButton ib: line = $"[image button] background={native?.Background}"; break;
                 case SearchBar s: line = $"search: <{s.Text}>"; break;
                 case Entry en: line = $"entry: <{en.Text}>"; break;
                 case ActivityIndicator a: if (!a.IsRunning) return; line = "(loading...)"; break;
                 case Slider sl: line = $"slider: {sl.Value:0.##}/{sl.Maximum:0.##}"; break;
-                case Xamarin.Forms.ProgressBar pb: line = $"progress: {pb.Progress:0.##}"; break;
-                case Xamarin.Forms.WebView w: line = $"web: {Describe(w.Source)}"; break;
+                case Xamarin.Forms.ProgressBar pb: line = $"progress: {pb.Progress:0.##} filter={Find<Android.Widget.ProgressBar>(native)?.ProgressDrawable?.ColorFilter}"; break;
+                case ScrollView when native is ViewGroup g && g.ChildCount > 0: line = $"{e.GetType().Name} content enabled={g.GetChildAt(0).Enabled}"; break;
+                case Xamarin.Forms.WebView w:
+                    line = $"web: {Describe(w.Source)} height={w.HeightRequest}";
+                    if (Find<Android.Webkit.WebView>(native) is Android.Webkit.WebView aw)
+                        line += $" {{{aw.Settings}}} client={aw.WebViewClient?.GetType().Name} chrome={aw.WebChromeClient?.GetType().Name} bridges={string.Join(",", WebViews.Bridges(aw))}";
+                    break;
+                case Xamarin.Forms.View when Find<Android.Webkit.WebView>(native) is Android.Webkit.WebView pw:
+                    line = $"{e.GetType().Name} page \"{pw.Title}\"";
+                    break;
                 case Xamarin.Forms.ListView lv:
                     output.WriteLine($"{indent}list{id}{tag}:");
                     foreach (var item in lv.ItemsSource ?? new object[0])

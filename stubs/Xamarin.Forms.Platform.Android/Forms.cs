@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms.Forms and ExportRendererAttribute (Xamarin.Forms.Platform.Android.dll): Init wires Core to the phone.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -44,6 +45,7 @@ namespace Stubs.Forms
     sealed class PlatformServices : IPlatformServices
     {
         static readonly HttpClient Http = new HttpClient();
+        static readonly MemoryStore Store = new MemoryStore();
 
         public bool IsInvokeRequired => !MainThread.IsCurrent;
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
@@ -54,7 +56,7 @@ namespace Stubs.Forms
         public string GetHash(string input) => GetMD5Hash(input);
         public string GetMD5Hash(string input) => string.Concat(MD5.HashData(Encoding.UTF8.GetBytes(input)).Select(b => b.ToString("x2")));
         public Color GetNamedColor(string name) => Color.Default;
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("isolated storage");
+        public IIsolatedStorageFile GetUserStoreForApplication() => Store;
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(Size.Zero);
         public void QuitApplication() => Logcat.Write("Xamarin.Forms", "Platform doesn't implement QuitApp");
 
@@ -80,6 +82,36 @@ namespace Stubs.Forms
             NamedSize.Body => 16, NamedSize.Caption => 12, NamedSize.Header => 96, NamedSize.Title => 24, NamedSize.Subtitle => 16,
             _ => typeof(InputView).IsAssignableFrom(targetElementType) ? 18 : 14,
         };
+    }
+
+    // The app's isolated storage (UriImageSource's image cache), kept in memory.
+    sealed class MemoryStore : IIsolatedStorageFile
+    {
+        readonly HashSet<string> dirs = new HashSet<string>();
+        readonly Dictionary<string, (byte[] Data, DateTimeOffset Time)> files = new Dictionary<string, (byte[], DateTimeOffset)>();
+
+        public Task CreateDirectoryAsync(string path) { lock (files) dirs.Add(path); return Task.CompletedTask; }
+        public Task<bool> GetDirectoryExistsAsync(string path) { lock (files) return Task.FromResult(dirs.Contains(path)); }
+        public Task<bool> GetFileExistsAsync(string path) { lock (files) return Task.FromResult(files.ContainsKey(path)); }
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) { lock (files) return Task.FromResult(files.TryGetValue(path, out var f) ? f.Time : default); }
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => OpenFileAsync(path, mode, access);
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access)
+        {
+            lock (files)
+            {
+                if (access == FileAccess.Read)
+                    return files.TryGetValue(path, out var f) ? Task.FromResult<Stream>(new MemoryStream(f.Data, false)) : Task.FromException<Stream>(new FileNotFoundException(path));
+                return Task.FromResult<Stream>(new Written(bytes => { lock (files) files[path] = (bytes, DateTimeOffset.Now); }));
+            }
+        }
+
+        sealed class Written : MemoryStream
+        {
+            readonly Action<byte[]> done;
+            public Written(Action<byte[]> done) { this.done = done; }
+            protected override void Dispose(bool disposing) { if (disposing && CanRead) done(ToArray()); base.Dispose(disposing); }
+        }
     }
 
     // Animation frames (about 60 a second) on the main thread while Forms has animations running.
