@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
+// The tests wait on the app's one-second player ticks: one Device at a time keeps their timing.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace News.Tests
 {
     /// <summary>
