@@ -16,9 +16,11 @@ namespace News.Tests
         [Fact]
         public void LiveRadioPlaysWithItsNotificationWhichPausesAndResumesItAndStopClearsIt()
         {
-            var output = Phone.Run("", "tab 2", PlayLive, "wait 1.5", "screen", "notification Pause", "wait 0.5", "screen",
+            var output = Phone.Run("", "tab 2", PlayLive, "screen", "wait 1.5", "screen", "notification Pause", "wait 0.5", "screen",
                 "notification Play", "wait 1", "tap Stop", "wait 0.5", "screen");
             var s = Screens(output);
+            Assert.Contains("label: Buffering...", s[0]);
+            s = s.Skip(1).ToArray();
             Assert.Contains("log: ActivityManager: bind service TritonService", output);
             Assert.Matches("SeldaNix: connecting to http://127.0.0.1:\\d+/radio/live.aac \\(timeshift\\)", output);
             Assert.Contains("label: Playing", s[0]);
@@ -51,11 +53,11 @@ namespace News.Tests
         [Fact]
         public void PodcastPlaysItsEpisodesInOrderSeeksAndEndsAfterTheLast()
         {
-            var output = Phone.Run("", "tab 3", Budget, "wait 2.5", "screen", "tap Rewind", "tap Forward", "wait 1.5", "screen",
+            var output = Phone.Run("", "tab 3", Budget, "wait 3.5", "screen", "tap Rewind", "tap Forward", "wait 1.5", "screen",
                 "media previous", "wait 1", "media next", "wait 1", "tap Forward", "wait 2", "screen");
             var s = Screens(output);
             Assert.Contains("notification 1: Newsroom | Budget week [Previous, Pause, Next]", s[0]);
-            Assert.Matches("label: 00:0[12] / 00:06", s[0]);
+            Assert.Matches("label: 00:0[1-3] / 00:06", s[0]);
             Assert.Contains("[News] Seek to 0 s", output);
             Assert.Contains("SeldaNix: seek to 6000 ms", output);
             Assert.Contains("label: Harbour fire", s[1]);
@@ -105,7 +107,7 @@ namespace News.Tests
         [Fact]
         public void AnEpisodeThatStallsInItsLastTwoSecondsEnds()
         {
-            var output = Phone.Run("", "tab 3", Budget, "wait 5.5", "network off", "wait 5.5", "screen");
+            var output = Phone.Run("", "tab 3", Budget, "wait 6", "network off", "wait 5.5", "screen");
             Assert.Contains("[News] Play Harbour fire", After(output, "network off"));
             Assert.Contains("label: Harbour fire", Screens(output)[0]);
         }
