@@ -11,8 +11,6 @@ namespace News.Tests
         // What each `screen` printed, in order (with the log lines that came with it).
         static string[] Screens(string output) => output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
-        static string After(string output, string command) => output.Substring(output.IndexOf("> " + command));
-
         [Fact]
         public void LiveRadioPlaysWithItsNotificationWhichPausesAndResumesItAndStopClearsIt()
         {
@@ -26,10 +24,10 @@ namespace News.Tests
             Assert.Contains("label: Playing", s[0]);
             Assert.Contains("native textViewTitleId -2x-2: Morning Drive", s[0]);
             Assert.Contains("notification 1: LANTEMEX TeleRadyo | Morning Drive [Pause]", s[0]);
-            Assert.Contains("com.news.action.PAUSE cmp=com.lantemex.news/news.droid.services.TritonService", After(output, "notification Pause"));
+            Assert.Contains("com.news.action.PAUSE cmp=com.lantemex.news/news.droid.services.TritonService", Phone.After(output, "notification Pause"));
             Assert.Contains("label: Paused", s[1]);
             Assert.Contains("notification 1: LANTEMEX TeleRadyo | Morning Drive [Play]", s[1]);
-            Assert.Contains("state 203 (playing)", After(output, "notification Play"));
+            Assert.Contains("state 203 (playing)", Phone.After(output, "notification Play"));
             Assert.Contains("label: Stopped", s[2]);
             Assert.DoesNotContain("notification 1:", s[2]);
             Assert.DoesNotContain("native textViewTitleId", s[2]);
@@ -43,7 +41,7 @@ namespace News.Tests
             var s = Screens(output);
             Assert.Contains("page RadioPage", s[0]);
             Assert.Contains("native imageViewId 114x114", s[0]);
-            Assert.Contains("[News] Pause", After(output, "tap buttonAudioId"));
+            Assert.Contains("[News] Pause", Phone.After(output, "tap buttonAudioId"));
             Assert.Contains("native imageViewId 102x102", s[1]);
             Assert.Contains("native linearLayoutId 1076x-1", s[1]);
             Assert.Contains("page LivePage \"Live radio\"", s[2]);
@@ -61,9 +59,9 @@ namespace News.Tests
             Assert.Contains("[News] Seek to 0 s", output);
             Assert.Contains("SeldaNix: seek to 6000 ms", output);
             Assert.Contains("label: Harbour fire", s[1]);
-            Assert.Contains("[News] Play Budget week", After(output, "media previous"));
-            Assert.Contains("[News] Play Harbour fire", After(output, "media next"));
-            Assert.Contains("[News] Stop: episode ended: Harbour fire", output.Substring(output.LastIndexOf("> tap Forward")));
+            Assert.Contains("[News] Play Budget week", Phone.After(output, "media previous"));
+            Assert.Contains("[News] Play Harbour fire", Phone.After(output, "media next"));
+            Assert.Contains("[News] Stop: episode ended: Harbour fire", Phone.After(output, "tap Forward"));
             Assert.Contains("label: Ended", s[2]);
             Assert.DoesNotContain("notification 1:", s[2]);
         }
@@ -74,8 +72,8 @@ namespace News.Tests
             var output = Phone.Run("--sdk 25", "tab 2", PlayLive, "wait 1.5", "screen", "notification Stop", "wait 1", "screen");
             var s = Screens(output);
             Assert.Contains("notification 1: LANTEMEX TeleRadyo | Morning Drive [Pause, Stop]", s[0]);
-            Assert.Contains("start service ServiceIntent #1 Intent { act=com.news.STOP", After(output, "notification Stop"));
-            Assert.Contains("modal popped: LivePage", After(output, "notification Stop"));
+            Assert.Contains("start service ServiceIntent #1 Intent { act=com.news.STOP", Phone.After(output, "notification Stop"));
+            Assert.Contains("modal popped: LivePage", Phone.After(output, "notification Stop"));
             Assert.Contains("page RadioPage", s[1]);
             Assert.DoesNotContain("notification 1:", s[1]);
         }
@@ -84,7 +82,7 @@ namespace News.Tests
         public void MediaKeysGoToTheManifestReceiversWithoutASessionAndToTheSessionWhilePlaying()
         {
             var output = Phone.Run("", "media headset", "wait 1.5", "media pause", "wait 0.5", "screen");
-            var headset = After(output, "media headset");
+            var headset = Phone.After(output, "media headset");
             Assert.Contains("deliver to RemoteControlBroadcastReceiver", headset);
             Assert.Contains("deliver to MediaButtonBroadcastReceiver", headset);
             Assert.Contains("[News] Play live stream", headset);
@@ -108,7 +106,7 @@ namespace News.Tests
         public void AnEpisodeThatStallsInItsLastTwoSecondsEnds()
         {
             var output = Phone.Run("", "tab 3", Budget, "wait 6", "network off", "wait 5.5", "screen");
-            Assert.Contains("[News] Play Harbour fire", After(output, "network off"));
+            Assert.Contains("[News] Play Harbour fire", Phone.After(output, "network off"));
             Assert.Contains("label: Harbour fire", Screens(output)[0]);
         }
 
@@ -116,10 +114,10 @@ namespace News.Tests
         public void RequestsWhileLoadingAnotherEpisodeReplacesItAndASeekWaitsForPlayback()
         {
             var output = Phone.Run("", "network off", "tab 3", Budget, "wait 1", "tap Next", "wait 0.5", "tap Forward", "network on", "wait 1.5", "screen");
-            var next = After(output, "tap Next");
+            var next = Phone.After(output, "tap Next");
             Assert.Contains("SeldaNix: state 204 (released)", next);
             Assert.Contains("connecting to http://127.0.0.1", next.Split("> tap Forward")[0]);
-            var seek = After(output, "network on");
+            var seek = Phone.After(output, "network on");
             Assert.True(seek.IndexOf("state 203 (playing)") < seek.IndexOf("SeldaNix: seek to 5000 ms"), seek);
             Assert.Contains("[News] Stop: episode ended: Harbour fire", seek);
         }

@@ -32,7 +32,7 @@ namespace News.Tests
             var entered = screen.IndexOf("requested orientation Landscape");
             Assert.True(entered > 0, screen);
             Assert.True(screen.IndexOf("requested orientation Unspecified", entered) > entered, screen);
-            Assert.Contains("orientation=Portrait", screen.Substring(screen.LastIndexOf("> screen")));
+            Assert.Contains("orientation=Portrait", Phone.After(screen, "screen"));
         }
     }
 }

@@ -13,7 +13,7 @@ namespace News.Tests
                 "open https://news.lantemex.com/amp/sports/match-1", "screen");
             Assert.Contains("page ArticlePage \"Some Article\"", screen);
             Assert.Contains("dat=https://news.lantemex.com/amp/sports/match-1 } -> existing MainActivity", screen);
-            Assert.Contains("page ArticlePage \"Match 1\"", screen.Substring(screen.LastIndexOf("> screen")));
+            Assert.Contains("page ArticlePage \"Match 1\"", Phone.After(screen, "screen"));
         }
 
         [Fact]
@@ -66,7 +66,7 @@ namespace News.Tests
             Assert.Contains("[News] App link ignored: https://links.newsapp.example/abc123", screen);
             var first = screen.IndexOf("> screen");
             Assert.Contains("MainTabbedPage <CustomTabbedPageRenderer>", screen.Substring(first, screen.LastIndexOf("> screen") - first));
-            Assert.Contains("page ArticlePage \"X\"", screen.Substring(screen.LastIndexOf("> screen")));
+            Assert.Contains("page ArticlePage \"X\"", Phone.After(screen, "screen"));
         }
 
         [Fact]

@@ -13,6 +13,9 @@ namespace News.Tests
     /// </summary>
     public static class Phone
     {
+        /// <summary>What the Device printed from the last time it was given this command on.</summary>
+        public static string After(string output, string command) => output.Substring(output.LastIndexOf("> " + command));
+
         public static string Run(string options, params string[] commands)
         {
             var device = Path.Combine(AppContext.BaseDirectory, "Device.dll");

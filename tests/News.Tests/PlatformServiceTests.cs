@@ -24,7 +24,7 @@ namespace News.Tests
                 "call ISpeechToText.StartSpeechToText", "say", "screen");
             Assert.Contains("android.speech.action.RECOGNIZE_SPEECH", screen);
             Assert.Contains("for result 10", screen);
-            var last = screen.Substring(screen.LastIndexOf("> screen"));
+            var last = Phone.After(screen, "screen");
             Assert.Contains("search: <hello world>", last);
         }
 
@@ -82,7 +82,7 @@ namespace News.Tests
         public void ForceUpdateForAKeyWithNoVersionRetriesSevenTimesThenIsNull()
         {
             var screen = Phone.Run("", "call IRemoteConfig.GetForceUpdate ios");
-            var after = screen.Substring(screen.IndexOf("> call IRemoteConfig.GetForceUpdate"));
+            var after = Phone.After(screen, "call IRemoteConfig.GetForceUpdate");
             Assert.Contains("result: null", after);
             Assert.Equal(7, Regex.Matches(after, "FirebaseRemoteConfig: fetch").Count);
         }

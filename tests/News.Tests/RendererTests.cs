@@ -12,8 +12,6 @@ namespace News.Tests
         static string[] Scripts(string output, string from) => output.Substring(output.IndexOf("> " + from)).Split('\n')
             .Where(l => l.StartsWith("log: chromium: evaluate: ")).Select(l => l.Substring(25).Trim()).ToArray();
 
-        static string After(string output, string command) => output.Substring(output.LastIndexOf("> " + command));
-
         [Fact]
         public void ArticleWebViewHasItsClientAndBridgesAndRunsThePropertyScripts()
         {
@@ -22,7 +20,7 @@ namespace News.Tests
                 + " bridges=JavascriptToClass,JavascriptZoomImage,JavascriptHideAd,JavascriptShowAd,JavascriptSizeAd,JavascriptWebAlert #article <ExtendedWebViewRenderer>", screen);
             Assert.Matches("web: html \\(\\d+ chars\\) height=[1-9]\\d* ", screen);
             Assert.Equal(new[] { "invokeWebNavigated();", "invokeUpdateFontsize(18);", "invokeWebNavigated();", "invokeResetAllVideo(true);" }, Scripts(screen, Article));
-            Assert.Contains("log: chromium: stop loading", After(screen, "tap Close"));
+            Assert.Contains("log: chromium: stop loading", Phone.After(screen, "tap Close"));
         }
 
         [Fact]
@@ -42,11 +40,11 @@ namespace News.Tests
         {
             var screen = Phone.Run("", Article, "js JavascriptToClass.refreshZALBEFEN", "js JavascriptShowAd.showAd slot9", "screen",
                 "js JavascriptHideAd.hideAd slot9", "js JavascriptWebAlert.webAlert hi", "screen", "js JavascriptZoomImage.zoomImage https://news.lantemex.com/a.jpg", "screen");
-            Assert.Contains("[News] Stop", After(screen, "js JavascriptToClass"));
-            Assert.Contains("label: Ad slot9 #ad-slot9", After(screen, "js JavascriptShowAd"));
-            Assert.DoesNotContain("ad-slot9", After(screen, "js JavascriptHideAd"));
+            Assert.Contains("[News] Stop", Phone.After(screen, "js JavascriptToClass"));
+            Assert.Contains("label: Ad slot9 #ad-slot9", Phone.After(screen, "js JavascriptShowAd"));
+            Assert.DoesNotContain("ad-slot9", Phone.After(screen, "js JavascriptHideAd"));
             Assert.Contains("bridge JavascriptWebAlert.webAlert(hi)", screen);
-            Assert.Contains("page ImagePage \"Image\"", After(screen, "js JavascriptZoomImage"));
+            Assert.Contains("page ImagePage \"Image\"", Phone.After(screen, "js JavascriptZoomImage"));
             Assert.DoesNotContain("Exception in android_ExtendedWebViewRenderer", screen);
             Assert.DoesNotContain("Exception in ViewNavigationService", screen);
         }
@@ -65,15 +63,15 @@ namespace News.Tests
                 "js JavascriptVideoStopped.videoStopped", "js JavascriptFullscreen.videoFullscreen abc/12.5", "screen");
             Assert.Contains("CustomVideoView page \"Video a1B2c3D4e5F from 0 s\" #video <CustomYouTubeViewRenderer>", screen);
             Assert.Equal(new[] { "invokePlayVideo()" }, Scripts(screen, "js JavascriptVideoReady"));
-            Assert.Contains("[News] Stop", After(screen, "js JavascriptVideoPlaying"));
-            Assert.Contains("CustomVideoView page \"Video abc from 12 s\"", After(screen, "js JavascriptFullscreen"));
+            Assert.Contains("[News] Stop", Phone.After(screen, "js JavascriptVideoPlaying"));
+            Assert.Contains("CustomVideoView page \"Video abc from 12 s\"", Phone.After(screen, "js JavascriptFullscreen"));
         }
 
         [Fact]
         public void TabSelectionRefreshesTheTabAndTracksIt()
         {
             var screen = Phone.Run("", "tab 3", "screen");
-            var tab = After(screen, "tab 3");
+            var tab = Phone.After(screen, "tab 3");
             Assert.Contains("[News] Podcast episodes: 2", tab);
             Assert.Contains("[News] Page view: Podcast", tab);
             Assert.Contains("tabs: News | Video | Radio | *Podcast* | Search", tab);
@@ -97,17 +95,17 @@ namespace News.Tests
                 "tap https://ad.doubleclick.net/click?x=1", "tap https://paid.outbrain.com/network/redir?p=abc", "screen",
                 "tap https://news.lantemex.com/life/story-two", "screen", "tap https://news.lantemex.com/sports/big-match", "screen",
                 "tap https://example.com/page", "screen", "tap https://example.com/other");
-            Assert.Contains("label: Article 5 (related from https://news.lantemex.com/news/some-article)", After(screen, "tap https://news.lantemex.com/internal"));
+            Assert.Contains("label: Article 5 (related from https://news.lantemex.com/news/some-article)", Phone.After(screen, "tap https://news.lantemex.com/internal"));
             Assert.Contains("[News] Open outside the app: https://ad.doubleclick.net/click?x=1", screen);
-            Assert.Contains("page BrowserPage \"https://paid.outbrain.com/network/redir?p=abc\"", After(screen, "tap https://paid.outbrain.com"));
+            Assert.Contains("page BrowserPage \"https://paid.outbrain.com/network/redir?p=abc\"", Phone.After(screen, "tap https://paid.outbrain.com"));
             // The page an Outbrain redirect lands on closes the pages and opens in the app.
-            var landed = After(screen, "tap https://news.lantemex.com/life");
+            var landed = Phone.After(screen, "tap https://news.lantemex.com/life");
             Assert.Contains("modal popped: BrowserPage", landed);
             Assert.Contains("label: Article life/story-two (link)", landed);
-            Assert.Contains("label: Article sports/big-match (link from https://news.lantemex.com/life/story-two)", After(screen, "tap https://news.lantemex.com/sports"));
-            Assert.Contains("page BrowserPage \"https://example.com/page\"", After(screen, "tap https://example.com/page"));
+            Assert.Contains("label: Article sports/big-match (link from https://news.lantemex.com/life/story-two)", Phone.After(screen, "tap https://news.lantemex.com/sports"));
+            Assert.Contains("page BrowserPage \"https://example.com/page\"", Phone.After(screen, "tap https://example.com/page"));
             // A browser page follows its links itself.
-            var other = After(screen, "tap https://example.com/other");
+            var other = Phone.After(screen, "tap https://example.com/other");
             Assert.Contains("chromium: load https://example.com/other", other);
             Assert.DoesNotContain("link handled by client", other);
         }
