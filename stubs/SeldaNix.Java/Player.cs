@@ -67,15 +67,28 @@ namespace Stubs.Sdk
         public readonly Context context;
         public readonly Bundle settings;
         readonly Stopwatch clock = new Stopwatch();
-        int position, attempt;
+        // waiting: the connect attempt that waits for the network (0: none).
+        int position, attempt, waiting;
         float volume = 1f;
 
         public SeldaNix(Context context, Bundle settings)
         {
             this.context = context;
             this.settings = settings;
-            // No data arrives without a network: the position stalls until it is back.
-            AndroidSystem.NetworkChanged += up => { lock (gate) { if (!up) clock.Stop(); else if (getState() == STATE_PLAYING) clock.Start(); } };
+            AndroidSystem.NetworkChanged += OnNetwork;
+        }
+
+        // No data arrives without a network: the position stalls, and a connect waits, until it is back.
+        void OnNetwork(bool up)
+        {
+            int pending = 0;
+            lock (gate)
+            {
+                if (!up) clock.Stop();
+                else if (getState() == STATE_PLAYING) clock.Start();
+                else (pending, waiting) = (waiting, 0);
+            }
+            if (pending != 0) Connected(pending);
         }
 
         public string StreamUrl => settings?.GetString("stream_url");
@@ -111,12 +124,9 @@ namespace Stubs.Sdk
 
         void Connected(int mine)
         {
-            // Without a network the connection waits until it is back.
             if (!AndroidSystem.NetworkUp)
             {
-                Action<bool> retry = null;
-                retry = up => { AndroidSystem.NetworkChanged -= retry; Connected(mine); };
-                AndroidSystem.NetworkChanged += retry;
+                lock (gate) waiting = mine;
                 return;
             }
             try { SetState(STATE_PLAYING, () => attempt == mine && getState() == STATE_CONNECTING, () => clock.Restart()); }
@@ -129,8 +139,11 @@ namespace Stubs.Sdk
         public override void internalStop() =>
             SetState(STATE_STOPPED, () => getState() != STATE_STOPPED && getState() != STATE_RELEASED, () => { Hold(); position = 0; });
 
-        public override void internalRelease() =>
+        public override void internalRelease()
+        {
+            AndroidSystem.NetworkChanged -= OnNetwork;
             SetState(STATE_RELEASED, () => getState() != STATE_RELEASED, () => { Hold(); position = 0; });
+        }
 
         public override void internalSeekTo(int ms)
         {
