@@ -50,7 +50,6 @@ namespace Stubs.Device
                     var index = items.FindIndex(i => i?.ToString() == target);
                     if (index >= 0)
                     {
-                        lv.SelectedItem = items[index];
                         lv.NotifyRowTapped(index, null);
                         return true;
                     }

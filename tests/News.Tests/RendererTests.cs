@@ -80,12 +80,16 @@ namespace News.Tests
         [Fact]
         public void SmallRenderersAndTheEffectShowOnTheHomeTab()
         {
-            var screen = Phone.Run("", "screen");
+            var screen = Phone.Run("", "screen", "tap Business", "wait 1", "tap Close", "screen");
             Assert.Contains("Search (label mode 1)", screen);
             Assert.Contains("[image button] background=#00000000 #searchButton <CustomImageButtonRenderer>", screen);
             Assert.Contains("CustomAutoScroll content enabled=False #ticker <CustomAutoScrollRenderer>", screen);
             Assert.Contains("progress: 1 filter=#FF7A0500 SRC_IN #progress <CustomProgressBarRenderer>", screen);
             Assert.Contains("list #sections <ExtendedListViewRenderer>:", screen);
+            // One tap on a section row opens one browser page, and one Close is back home.
+            var tapped = Phone.After(screen, "tap Business");
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(tapped, "modal pushed: BrowserPage"));
+            Assert.Contains("page HomePage \"News\"", Phone.After(screen, "screen"));
         }
 
         [Fact]
