@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace News.Tests
@@ -88,7 +89,7 @@ namespace News.Tests
             Assert.Contains("list #sections <ExtendedListViewRenderer>:", screen);
             // One tap on a section row opens one browser page, and one Close is back home.
             var tapped = Phone.After(screen, "tap Business");
-            Assert.Single(System.Text.RegularExpressions.Regex.Matches(tapped, "modal pushed: BrowserPage"));
+            Assert.Single(Regex.Matches(tapped, "modal pushed: BrowserPage"));
             Assert.Contains("page HomePage \"News\"", Phone.After(screen, "screen"));
         }
 
