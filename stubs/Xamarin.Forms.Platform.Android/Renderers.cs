@@ -81,7 +81,8 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) Stubs.Forms.Support.Swap(Element, null, _propertyChangeHandler);
+            // As on the real platform, a disposed renderer lets go of its element.
+            if (disposing) { Stubs.Forms.Support.Swap(Element, null, _propertyChangeHandler); Element = null; }
             base.Dispose(disposing);
         }
     }

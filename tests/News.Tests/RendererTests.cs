@@ -127,10 +127,13 @@ namespace News.Tests
         [Fact]
         public void VideoPlayPauseStopAndHidingRunTheirScripts()
         {
-            var screen = Phone.Run("", "tab 1", "tap Play", "tap Play", "tap Pause", "tap Play", "tap Stop", "push-tap videoId=xyz", "tap Close");
-            // Play true, Play false with Pause false (plays too), Pause, unpause, Stop (pauses); closing hides the view.
-            Assert.Equal(new[] { "invokePlayVideo()", "invokePlayVideo()", "invokePauseVideo()", "invokePlayVideo()", "invokePauseVideo()", "invokeStopVideo()" },
-                Scripts(screen, "tap Play"));
+            var screen = Phone.Run("", "tab 1", "tap Play", "tap Play", "tap Pause", "tap Play", "tap Stop", "push-tap videoId=xyz", "tap Close",
+                "js JavascriptVideoReady.videoReady", "tap Play");
+            // Play true, Play false (pauses), Pause, unpause, Stop (pauses); closing hides the view. The closed view's
+            // late ready signal is ignored, and the tab's own video then unstops and plays.
+            Assert.Equal(new[] { "invokePlayVideo()", "invokePauseVideo()", "invokePauseVideo()", "invokePlayVideo()", "invokePauseVideo()", "invokeStopVideo()",
+                "invokePauseVideo()", "invokePlayVideo()" }, Scripts(screen, "tap Play"));
+            Assert.DoesNotContain("FATAL EXCEPTION", screen);
         }
     }
 }

@@ -12,15 +12,15 @@ using Xamarin.Forms.Platform.Android;
 namespace News.Droid.Renderers
 {
     /// <summary>
-    /// Renderer, web view and playing flag are static, so they always belong to the most recently
-    /// created renderer; two video views on screen at once would share one web view.
+    /// Each renderer keeps its own web view, and its script bridges act on that renderer; only the
+    /// playing flag is shared by all video views.
     /// </summary>
     public class CustomYouTubeViewRenderer : ViewRenderer<CustomVideoView, Android.Webkit.WebView>
     {
         private static string _pageName = "android_CustomYouTubeViewRenderer";
-        private static Android.Webkit.WebView _webView;
+        private Android.Webkit.WebView _webView;
         private static bool _isPlaying = false;
-        private static CustomYouTubeViewRenderer _renderer;
+        private CustomYouTubeViewRenderer _renderer;
 
         public class JSVideoPlaying : Java.Lang.Object
         {
@@ -87,10 +87,12 @@ namespace News.Droid.Renderers
         public class JSVideoReady : Java.Lang.Object
         {
             Context context;
+            CustomYouTubeViewRenderer _renderer;
 
-            public JSVideoReady(Context context)
+            public JSVideoReady(Context context, CustomYouTubeViewRenderer renderer)
             {
                 this.context = context;
+                _renderer = renderer;
             }
 
             [JavascriptInterface]
@@ -101,6 +103,11 @@ namespace News.Droid.Renderers
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        // A signal that arrives after the view was closed is ignored.
+                        if (_renderer.Element == null)
+                        {
+                            return;
+                        }
                         // Once the player reports ready, it starts only if the element is visible
                         // and not stopped; otherwise it is paused at once.
                         if (_renderer.Element.IsVisible && !_renderer.Element.Stop)
@@ -123,10 +130,12 @@ namespace News.Droid.Renderers
         public class JSVideoFullscreen : Java.Lang.Object
         {
             Context context;
+            CustomYouTubeViewRenderer _renderer;
 
-            public JSVideoFullscreen(Context context)
+            public JSVideoFullscreen(Context context, CustomYouTubeViewRenderer renderer)
             {
                 this.context = context;
+                _renderer = renderer;
             }
 
             [JavascriptInterface]
@@ -186,10 +195,6 @@ namespace News.Droid.Renderers
         {
         }
 
-        /// <summary>
-        /// Every case reads the static _renderer, so a change on an older element still acts on the
-        /// newest renderer's element.
-        /// </summary>
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             base.OnElementPropertyChanged(sender, e);
@@ -202,9 +207,8 @@ namespace News.Droid.Renderers
                         break;
 
                     case "Play":
-                        // With the OR, this branch runs whenever Pause is false even if Play is
-                        // false; the else branch runs only when Play is false and Pause is true.
-                        if (_renderer.Element.Play || !_renderer.Element.Pause)
+                        // Plays only when Play is set and Pause is not; otherwise pauses.
+                        if (_renderer.Element.Play && !_renderer.Element.Pause)
                         {
                             PlayVideo();
                         }
@@ -252,7 +256,7 @@ namespace News.Droid.Renderers
             base.OnElementChanged(e);
             try
             {
-                // Assigned before the Control check so later script callbacks reach this renderer.
+                // Assigned before the Control check, which reads it.
                 _renderer = this;
                 if (_renderer.Control == null)
                 {
@@ -271,8 +275,8 @@ namespace News.Droid.Renderers
                     // the video service must call these exact names.
                     _webView.AddJavascriptInterface(new JSVideoPlaying(_renderer.Context), "JavascriptVideoPlaying");
                     _webView.AddJavascriptInterface(new JSVideoStopped(_renderer.Context), "JavascriptVideoStopped");
-                    _webView.AddJavascriptInterface(new JSVideoReady(_renderer.Context), "JavascriptVideoReady");
-                    _webView.AddJavascriptInterface(new JSVideoFullscreen(_renderer.Context), "JavascriptFullscreen");
+                    _webView.AddJavascriptInterface(new JSVideoReady(_renderer.Context, this), "JavascriptVideoReady");
+                    _webView.AddJavascriptInterface(new JSVideoFullscreen(_renderer.Context, this), "JavascriptFullscreen");
 
                     _renderer.SetNativeControl(_webView);
                 }
