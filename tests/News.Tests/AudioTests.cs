@@ -15,7 +15,7 @@ namespace News.Tests
         public void LiveRadioPlaysWithItsNotificationWhichPausesAndResumesItAndStopClearsIt()
         {
             var output = Phone.Run("", "tab 2", PlayLive, "screen", "wait 1.5", "screen", "notification Pause", "wait 0.5", "screen",
-                "notification Play", "wait 1", "tap Stop", "wait 0.5", "screen");
+                "notification Play", "wait 1", "tap Stop", "wait 0.5", "screen", "media pause");
             var s = Screens(output);
             Assert.Contains("label: Buffering...", s[0]);
             s = s.Skip(1).ToArray();
@@ -31,6 +31,8 @@ namespace News.Tests
             Assert.Contains("label: Stopped", s[2]);
             Assert.DoesNotContain("notification 1:", s[2]);
             Assert.DoesNotContain("native textViewTitleId", s[2]);
+            // The stopped player's session is released, so it no longer takes media keys.
+            Assert.DoesNotContain("-> session", Phone.After(output, "media pause"));
         }
 
         [Fact]
@@ -120,6 +122,7 @@ namespace News.Tests
             var seek = Phone.After(output, "network on");
             Assert.True(seek.IndexOf("state 203 (playing)") < seek.IndexOf("SeldaNix: seek to 5000 ms"), seek);
             Assert.Contains("[News] Stop: episode ended: Harbour fire", seek);
+            Assert.Contains("wifi lock released", seek);
         }
 
         [Fact]

@@ -179,6 +179,7 @@ namespace News.Droid.Services
             {
                 if (MediaPlayerState == PlaybackStateCode.Playing)
                 {
+                    _playingHandler.RemoveCallbacks(_playingHandlerRunnable);
                     _playingHandler.PostDelayed(_playingHandlerRunnable, 0);
                 }
             };
@@ -525,6 +526,7 @@ namespace News.Droid.Services
                     StopNotification();
                     StopForeground(true);
                     ReleaseWifiLock();
+                    _audioManager.AbandonAudioFocus(this);
                 });
             }
             catch (Exception e)
@@ -612,6 +614,7 @@ namespace News.Droid.Services
                     _duration = 0;
                     _endCount = 0;
                     _isLoading = false;
+                    UpdatePlaybackState(PlaybackStateCode.Stopped);
 
                     // The handler is detached before Stop and Release so that teardown raises no
                     // state callbacks into this service.
@@ -622,8 +625,6 @@ namespace News.Droid.Services
                 }
                 StopTimer();
                 UnregisterMediaSessionCompat();
-
-                UpdatePlaybackState(PlaybackStateCode.Stopped);
             }
             catch (Exception e)
             {
@@ -716,8 +717,8 @@ namespace News.Droid.Services
                                 .SetState(state, Position, 1.0f, SystemClock.ElapsedRealtime());
                 _mediaSessionCompat.SetPlaybackState(playbackstateBuilder.Build());
 
-                // Raising StatusChanged with Playing starts the 250 ms Playing loop set up in the
-                // constructor.
+                // Raising StatusChanged with Playing (re)starts the one 250 ms Playing loop set up in
+                // the constructor.
                 OnStatusChanged(EventArgs.Empty);
 
                 if (state == PlaybackStateCode.Playing || state == PlaybackStateCode.Paused)
@@ -827,14 +828,15 @@ namespace News.Droid.Services
 
                 var notifStyle = new AndroidX.Media.App.NotificationCompat.MediaStyle();
                 // The compact-view indices follow the order in AddButtonActionCompat. Live shows
-                // pause/play and stop. Podcasts show rewind, pause/play, forward and stop.
+                // pause/play and stop. Podcasts add four actions, and the compact view shows the
+                // first three: rewind, pause/play and forward.
                 if (track == null)
                 {
                     notifStyle.SetShowActionsInCompactView(new[] { 0, 1 });
                 }
                 else
                 {
-                    notifStyle.SetShowActionsInCompactView(new[] { 0, 1, 2, 3 });
+                    notifStyle.SetShowActionsInCompactView(new[] { 0, 1, 2 });
                 }
 
                 mBuilder.SetStyle(notifStyle);
@@ -856,7 +858,7 @@ namespace News.Droid.Services
                 _title = title;
                 _artwork = await GetImageBitmapFromUrl(artwork);
             }
-            catch (Java.Lang.Exception e)
+            catch (Exception e)
             {
                 App.ExceptionDescription(TAG, "UpdateCurrent", e);
             }
@@ -1111,6 +1113,9 @@ namespace News.Droid.Services
                     // A single lock is created and reused. It is set to null after release, so the
                     // next acquire creates a new one.
                     _wifiLock = _wifiManager.CreateWifiLock(WifiMode.Full, "xamarin_wifi_lock");
+                    // Not reference-counted, so a second acquire (a new track while one is
+                    // loading) is undone by the one release.
+                    _wifiLock.SetReferenceCounted(false);
                 }
                 _wifiLock.Acquire();
             }
@@ -1144,6 +1149,7 @@ namespace News.Droid.Services
                 if (_mediaSessionCompat != null)
                 {
                     _mediaSessionCompat.SetMetadata(null);
+                    _mediaSessionCompat.Release();
                     _mediaSessionCompat.Dispose();
                     _mediaSessionCompat = null;
                 }

@@ -79,13 +79,18 @@ namespace Android.Net.Wifi
         public class WifiLock : Java.Lang.Object
         {
             readonly string tag;
+            bool referenceCounted = true;
+            int count;
             internal WifiLock(string tag) { this.tag = tag; }
-            public virtual bool IsHeld { get; private set; }
-            public virtual void Acquire() { IsHeld = true; Logcat.Write("WifiManager", "wifi lock acquired: " + tag); }
+            public virtual bool IsHeld => count > 0;
+            // As on Android, a lock is reference-counted unless told otherwise: each acquire needs its own release.
+            public virtual void SetReferenceCounted(bool value) => referenceCounted = value;
+            public virtual void Acquire() { count = referenceCounted ? count + 1 : 1; Logcat.Write("WifiManager", "wifi lock acquired: " + tag); }
             public virtual void Release()
             {
                 if (!IsHeld) throw new Java.Lang.Exception("WifiLock under-locked " + tag);
-                IsHeld = false; Logcat.Write("WifiManager", "wifi lock released: " + tag);
+                count = referenceCounted ? count - 1 : 0;
+                Logcat.Write("WifiManager", IsHeld ? "wifi lock still held (" + count + "): " + tag : "wifi lock released: " + tag);
             }
         }
     }

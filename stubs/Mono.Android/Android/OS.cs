@@ -84,6 +84,7 @@ namespace Android.OS
         public bool Post(Java.Lang.IRunnable r) => Post(r.Run);
         public bool PostDelayed(Action action, long delayMillis) { MainThread.PostDelayed(action, delayMillis); return true; }
         public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) => PostDelayed(r.Run, delayMillis);
+        public void RemoveCallbacks(Java.Lang.IRunnable r) => MainThread.Remove(r);
     }
 
     public sealed class SystemClock : Java.Lang.Object

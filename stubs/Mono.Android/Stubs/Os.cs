@@ -46,6 +46,8 @@ namespace Stubs.Os
                 Monitor.PulseAll(gate);
             }
         }
+        // Drops the queued work posted as a method of this object (a runnable's Run).
+        public static void Remove(object target) { lock (gate) queue.RemoveAll(q => q.action.Target == target); }
         public static void Run(Action action) => Run<object>(() => { action(); return null; });
         public static T Run<T>(Func<T> func)
         {
