@@ -433,14 +433,14 @@ namespace News.Droid.Services
 
                 // The compact view indices must match the order from AddButtonActionCompat. The
                 // live stream has two actions (Play/Pause, Stop); a podcast has four (Rew,
-                // Play/Pause, Forward, Stop).
+                // Play/Pause, Forward, Stop), of which the compact view holds the first three.
                 if (track == null)
                 {
                     style.SetShowActionsInCompactView(0, 1);
                 }
                 else
                 {
-                    style.SetShowActionsInCompactView(0, 1, 2, 3);
+                    style.SetShowActionsInCompactView(0, 1, 2);
                 }
 
                 mediaStyle = style;
@@ -476,8 +476,8 @@ namespace News.Droid.Services
         }
 
         /// <summary>
-        /// If the download fails with a Java exception, the app icon is returned. An empty download
-        /// returns null instead.
+        /// If the download fails (or there is no address), the app icon is returned. An empty
+        /// download returns null instead.
         /// </summary>
         private async Task<Bitmap> GetImageBitmapFromUrl(string url)
         {
@@ -494,7 +494,7 @@ namespace News.Droid.Services
                 }
                 return imageBitmap;
             }
-            catch (Java.Lang.Exception e)
+            catch (Exception e)
             {
                 App.ExceptionDescription(_pageName, "GetImageBitmapFromUrl", e);
             }

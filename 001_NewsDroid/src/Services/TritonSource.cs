@@ -258,6 +258,7 @@ namespace News.Droid.Services
 
                     UpdateUI();
                     SetMediaButton(false);
+                    _audioManager.AbandonAudioFocus(this);
 
                     if (_context.GetSystemService(Context.NotificationService) is NotificationManager notificationManager)
                         notificationManager.Cancel(_serviceRunningNotifID);
@@ -536,11 +537,12 @@ namespace News.Droid.Services
 
                 var myMediaStyle = new AndroidX.Media.App.NotificationCompat.MediaStyle();
                 // The indices refer to AddButtonActionCompat's order: live adds play/pause, stop;
-                // podcast adds rewind, play/pause, forward, stop.
+                // podcast adds rewind, play/pause, forward, stop. The compact view holds at most
+                // three, so a podcast shows rewind, play/pause and forward there.
                 if (track == null) // always add play/pause for live player
                     myMediaStyle.SetShowActionsInCompactView(new int[2] { 0, 1 });
                 else
-                    myMediaStyle.SetShowActionsInCompactView(new int[4] { 0, 1, 2, 3 });
+                    myMediaStyle.SetShowActionsInCompactView(new int[3] { 0, 1, 2 });
 
                 mBuilder.SetStyle(myMediaStyle);
 
@@ -609,7 +611,7 @@ namespace News.Droid.Services
 
                 return imageBitmap;
             }
-            catch (Java.Lang.Exception ex)
+            catch (System.Exception ex)
             {
                 App.ExceptionDescription(_pageName, "GetImageBitmapFromUrl", ex);
             }
