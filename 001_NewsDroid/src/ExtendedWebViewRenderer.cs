@@ -591,9 +591,9 @@ namespace News.Droid
             try
             {
                 var javascriptResult = new ExtendedWebJavascriptResult();
-                // The size is formatted with the current culture, so a culture using a comma for
-                // decimals would produce a script call with two arguments.
-                var method = $"invokeUpdateFontsize({fontSize});";
+                // The size is formatted with the invariant culture, so it stays one number even where
+                // the culture writes decimals with a comma.
+                var method = $"invokeUpdateFontsize({fontSize.ToString(System.Globalization.CultureInfo.InvariantCulture)});";
                 _webView.EvaluateJavascript(method, javascriptResult);
             }
             catch (Exception ex)

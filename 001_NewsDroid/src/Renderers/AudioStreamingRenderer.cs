@@ -158,7 +158,8 @@ namespace News.Droid.Renderers
                 }
                 else
                 {
-                    // Stop player
+                    // Stop player; the next play waits for the binder again.
+                    _checkTimes = 5;
                     App.StopAudioStream();
                 }
             }

@@ -18,11 +18,14 @@ namespace News.Droid.Renderers
         protected override void OnElementChanged(VisualElementChangedEventArgs e)
         {
             base.OnElementChanged(e);
+            if (e.OldElement != null)
+            {
+                e.OldElement.PropertyChanged -= OnElementPropertyChanged;
+            }
             _customAutoScroll = e.NewElement as CustomAutoScroll;
             if (_customAutoScroll != null)
             {
-                // The handler is added on every element change and never removed from the old
-                // element.
+                // The handler moves from the old element to the new one on every element change.
                 e.NewElement.PropertyChanged += OnElementPropertyChanged;
             }
         }

@@ -55,7 +55,8 @@ namespace News.Droid.Renderers
             var activity = (Activity)context;
 
             // These handlers use _button and _progressBar, which exist only after the first
-            // ToggleAudioStream call. RefreshPlayerButtonIcon has no catch of its own.
+            // ToggleAudioStream call; until then RefreshPlayerButtonIcon does nothing. Dispose
+            // removes both subscriptions.
             MessagingCenter.Subscribe<News.Services.AudioService>(this, "Android_CustomTabbedPageRenderer_PlayPause",
                 (s) =>
                 {
@@ -67,6 +68,16 @@ namespace News.Droid.Renderers
                 {
                     SetButtonVisible(isVisible);
                 });
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                MessagingCenter.Unsubscribe<News.Services.AudioService>(this, "Android_CustomTabbedPageRenderer_PlayPause");
+                MessagingCenter.Unsubscribe<News.Services.AudioService, bool>(this, "Android_CustomTabbedPageRenderer_ButtonVisible");
+            }
+            base.Dispose(disposing);
         }
 
         /// <summary>
@@ -530,7 +541,7 @@ namespace News.Droid.Renderers
             var playButton = Resource.Drawable.custom_tabbed_page_drag_play;
             var pauseButton = Resource.Drawable.custom_tabbed_page_drag_pause;
             
-           _button.SetBackgroundResource(isPaused ? playButton : pauseButton);
+           _button?.SetBackgroundResource(isPaused ? playButton : pauseButton);
         }
 
         /// <summary>

@@ -30,10 +30,9 @@ namespace News.Droid.Renderers
 
         void StartRecordingAndRecognizing()
         {
-            // Compares the feature name constant with its own value, so this is no check that the
-            // device has a microphone.
+            // Nothing starts on a device without a microphone.
             string rec = Android.Content.PM.PackageManager.FeatureMicrophone;
-            if (rec != "android.hardware.microphone")
+            if (!_activity.PackageManager.HasSystemFeature(rec))
             {
                 return;
             }
