@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-#pragma warning restore 1591
-
 namespace News.Droid
 {
 	public partial class Resource
