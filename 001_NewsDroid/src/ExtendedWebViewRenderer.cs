@@ -31,7 +31,7 @@ namespace News.Droid
             // itself and passes the flag on to the page script.
             MessagingCenter.Subscribe<MainTabbedPage, bool>(this, "androidPhoneFullscreen", (s, isFullscreen) =>
             {
-                SetStickyFullsceen(isFullscreen);
+                SetStickyFullscreen(isFullscreen);
             });
         }
 
@@ -293,9 +293,9 @@ namespace News.Droid
                         // the last character is split off as the status. For "slot70", From is
                         // "slot7" and IsMREC is true; for "slot71", From is "slot7" and IsMREC is
                         // false. An empty string makes Remove throw, which the catch below logs.
-                        int lastInt = type.Length;
-                        var res = type.Remove(lastInt - 1);
-                        var status = type.Substring(lastInt - 1, 1);
+                        int length = type.Length;
+                        var res = type.Remove(length - 1);
+                        var status = type.Substring(length - 1, 1);
 
                         var resize = new AdResize()
                         {
@@ -353,11 +353,11 @@ namespace News.Droid
             private bool _isOutbrain;
             private WebView _webView;
 
-            public ExtendedWebViewClient(ExtendedWebView webView, WebView aWebView, ExtendedWebViewRenderer extendedWebViewRenderer)
+            public ExtendedWebViewClient(ExtendedWebView extendedWebView, WebView webView, ExtendedWebViewRenderer extendedWebViewRenderer)
             {
                 _extendedWebViewRenderer = extendedWebViewRenderer;
-                _extendedWebView = webView;
-                _webView = aWebView;
+                _extendedWebView = extendedWebView;
+                _webView = webView;
             }
 
             public override async void OnPageStarted(WebView view, string url, Bitmap favicon)
@@ -399,7 +399,7 @@ namespace News.Droid
                                         OpenUrl(url);
                                     }
                                 }
-                                else if (App.IsPathDeeplinkApproved(url) && _isOutbrain == true)
+                                else if (App.IsPathDeeplinkApproved(url) && _isOutbrain)
                                 {
                                     _isOutbrain = false;
                                     await App.NavigationService.CloseAllModal(true);
@@ -625,7 +625,7 @@ namespace News.Droid
             _webView.EvaluateJavascript(method, javascriptResult);
         }
 
-        public void SetStickyFullsceen(bool isFullscreen)
+        public void SetStickyFullscreen(bool isFullscreen)
         {
             try
             {

@@ -73,7 +73,7 @@ namespace News.Droid
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
-            #region Splash Religion
+            #region splash screen
             // This must come before base.OnCreate so the activity replaces the splash theme from
             // its attribute before any view is built.
             SetTheme(Resource.Style.MainTheme2);

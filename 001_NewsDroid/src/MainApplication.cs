@@ -22,8 +22,8 @@ namespace News.Droid
         /// </summary>
         private string _pageName = "android_MainApplication";
 
-        public MainApplication(IntPtr handle, JniHandleOwnership transer)
-                                : base(handle, transer)
+        public MainApplication(IntPtr handle, JniHandleOwnership transfer)
+                                : base(handle, transfer)
         {
         }
 
@@ -48,10 +48,9 @@ namespace News.Droid
                 FirebasePushNotificationManager.DefaultNotificationChannelName = "General";
             }
 
-            MainApplication application = this;
             // There are two action categories: "message" with Reply/Forward opening the app, and
             // "request" with Accept/Reject handled without bringing it forward.
-            FirebasePushNotificationManager.Initialize(application, new NotificationUserCategory[]
+            FirebasePushNotificationManager.Initialize(this, new NotificationUserCategory[]
             {
                 new NotificationUserCategory(
                     "message",

@@ -31,8 +31,8 @@ namespace News.Droid.Helpers
             foreach (var attribute in pageAttributes)
                 pAttributes.PutString(attribute.Key, attribute.Value);
 
-            foreach (var attribut in userAttributes)
-                uAttributes.PutString(attribut.Key, attribut.Value);
+            foreach (var attribute in userAttributes)
+                uAttributes.PutString(attribute.Key, attribute.Value);
 
             MainApplication.Instance.TrackPageView(screenName, pAttributes, uAttributes);
         }

@@ -34,11 +34,11 @@ namespace News.Droid.Renderers
 
             private string TAG = "android_MediaPlayerServiceConnection";
 
-            public MediaPlayerServiceConnection(AudioStreamingRenderer mediaPlayer)
+            public MediaPlayerServiceConnection(AudioStreamingRenderer renderer)
             {
                 try
                 {
-                    _instance = mediaPlayer;
+                    _instance = renderer;
                 }
                 catch (Exception e)
                 {
@@ -257,7 +257,7 @@ namespace News.Droid.Renderers
             }
             catch (Exception e)
             {
-                App.ExceptionDescription(TAG, "StopTimer", e);
+                App.ExceptionDescription(TAG, "RemoveNotification", e);
             }
         }
     }

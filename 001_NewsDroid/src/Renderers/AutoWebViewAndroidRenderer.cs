@@ -55,7 +55,7 @@ namespace News.Droid.Renderers
             /// Null when the element is not an AutoWebView. OnPageFinished then leaves the height
             /// alone.
             /// </summary>
-            AutoWebView xwebView;
+            AutoWebView _autoWebView;
 
             string _pageName = "android_AutoWebViewAndroidRenderer";
 
@@ -67,7 +67,7 @@ namespace News.Droid.Renderers
             {
                 try
                 {
-                    xwebView = webView;
+                    _autoWebView = webView;
                 }
                 catch (Exception ee)
                 {
@@ -85,7 +85,7 @@ namespace News.Droid.Renderers
 
                 try
                 {
-                    if (xwebView != null)
+                    if (_autoWebView != null)
                     {
                         // Polls up to 10 times at 100 ms, about one second in total, for the
                         // content height. If it is still 0, HeightRequest is set to 0.
@@ -95,7 +95,7 @@ namespace News.Droid.Renderers
                             await Task.Delay(100);
                         }
 
-                        xwebView.HeightRequest = view.ContentHeight;
+                        _autoWebView.HeightRequest = view.ContentHeight;
                     }
                 }
                 catch (Exception ee)

@@ -33,8 +33,8 @@ namespace News.Droid.Renderers
         CustomTabbedPage customView;
         private Activity _activity;
         private View _view;
-        bool IsMoved = false;
-        bool _isIconInitized = false;
+        bool _isMoved = false;
+        bool _isIconInitialized = false;
         bool _isPlaying = false;
         double _iconPercentage = 0.0;
         private ImageView _dzzmIcon;
@@ -126,8 +126,6 @@ namespace News.Droid.Renderers
             try
             {
                 List<View> children = GetAllChildViews(ViewGroup);
-                float scale = Resources.DisplayMetrics.Density;
-                int dpAsPixels = (int)(9 * scale + 0.5f);
 
                 // While an element is being replaced or removed this keeps the old element;
                 // otherwise it takes the new one.
@@ -169,8 +167,7 @@ namespace News.Droid.Renderers
 
                 if (viewGroup == null)
                 {
-                    var list = new List<View> { view };
-                    return list;
+                    return new List<View> { view };
                 }
 
                 var result = new List<View>();
@@ -208,8 +205,7 @@ namespace News.Droid.Renderers
             {
                 if (viewGroup == null || viewGroup.ChildCount == 0)
                 {
-                    var retVal = default(T);
-                    return retVal;
+                    return default(T);
                 }
 
                 // Every group the search visits has its padding cleared, even when nothing
@@ -235,14 +231,12 @@ namespace News.Droid.Renderers
                     }
                 }
 
-                var ddefault = default(T);
-                return ddefault;
+                return default(T);
             }
             catch (Exception ee)
             {
                 App.ExceptionDescription(_pageName, "FindChildOfType", ee);
-                var ddefault = default(T);
-                return ddefault;
+                return default(T);
             }
         }
 
@@ -266,7 +260,7 @@ namespace News.Droid.Renderers
                 if (bnv == null) return;
 
                 //Init and add the player view
-                if (!_isIconInitized)
+                if (!_isIconInitialized)
                 {
                     var audioService = App.AudioService;
                     var deviceWidth = App.DeviceWidth();
@@ -329,18 +323,14 @@ namespace News.Droid.Renderers
                         var m = App.GetAudioLiveStream();
                         if (m != null)
                         {
-                            if (m != null)
-                            {
-                                _title.Text = m.name;
-                                _album.Text = m.artist;
-                                _album.SetPadding(5, 0, 5, 0);
-                                _album.SetBackground(AndroidX.Core.Content.ContextCompat.GetDrawable(_activity, Resource.Drawable.translucent));
-                            }
+                            _title.Text = m.name;
+                            _album.Text = m.artist;
+                            _album.SetPadding(5, 0, 5, 0);
+                            _album.SetBackground(AndroidX.Core.Content.ContextCompat.GetDrawable(_activity, Resource.Drawable.translucent));
 
                             if (!string.IsNullOrEmpty(m.banner))
                             {
-                                var url = m.banner;
-                                SetFloatingImage(url);
+                                SetFloatingImage(m.banner);
                             }
                         }
                     }
@@ -377,7 +367,7 @@ namespace News.Droid.Renderers
                     // sits at that index.
                     viewGroup.AddView(_view, 2, parameter);
 
-                    _isIconInitized = true;
+                    _isIconInitialized = true;
                 }
                 //Only for resizing player view when the device's orientation is changed.
                 else if(isResize)
@@ -386,7 +376,6 @@ namespace News.Droid.Renderers
                     // orientation.
                     viewGroup.RemoveViewAt(2);
 
-                    var deviceHeight = App.DeviceHeight();
                     var deviceWidth = App.DeviceWidth();
                    
                     OrientationChanged();
@@ -440,21 +429,17 @@ namespace News.Droid.Renderers
                     //TeleRadyo state
                     if (audioService.IsTeleRadyoMode)
                     {
-                        if (audioService.IsTeleRadyoMode)
+                        var radyoStream = App.GetAudioLiveStream();
+                        if ((radyoStream != null) && (!string.IsNullOrEmpty(radyoStream.banner)))
                         {
-                            var radyoStream = App.GetAudioLiveStream();
-                            if ((radyoStream != null) && (!string.IsNullOrEmpty(radyoStream.banner)))
+                            var url = radyoStream.banner;
+                            // In radio mode only the banner URL is compared, so the name and
+                            // artist are rewritten only when the banner changes.
+                            if (_loadedImage != url)
                             {
-                                var url = radyoStream.banner;
-                                // In radio mode only the banner URL is compared, so the name and
-                                // artist are rewritten only when the banner changes.
-                                if (_loadedImage != url)
-                                {
-                                    isImageChanged = true;
-                                    imageURL = url;
-                                    _loadedImage = "";
-                                    _loadedImage = url;
-                                }
+                                isImageChanged = true;
+                                imageURL = url;
+                                _loadedImage = url;
                             }
                         }
                         _view.SetBackgroundColor(Android.Graphics.Color.ParseColor("#00177d"));
@@ -600,19 +585,19 @@ namespace News.Droid.Renderers
                     case MotionEventActions.Down:
                         X = (int)e.Event.GetX();
                         Y = (int)e.Event.GetY();
-                        IsMoved = false;
+                        _isMoved = false;
                         break;
 
                     case MotionEventActions.Move:
-                        IsMoved = true;
+                        _isMoved = true;
                         break;
 
                     case MotionEventActions.Up:
-                        if (!IsMoved)
+                        if (!_isMoved)
                         {
                             await App.NavigationService.OpenLivePage(false);
                         }
-                        IsMoved = false;
+                        _isMoved = false;
                         break;
                 }
             }
@@ -631,8 +616,6 @@ namespace News.Droid.Renderers
         {
             try
             {
-                var _layout = sender as View;
-
                 switch (e.Event.Action)
                 {
                     //Drag event has started

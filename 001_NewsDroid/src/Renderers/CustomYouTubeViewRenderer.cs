@@ -326,7 +326,7 @@ namespace News.Droid.Renderers
                 // origin and not a blank one.
                 _renderer.Control.LoadDataWithBaseURL(
                         Data.Constants.NewsWebsiteDomain,
-                        App.VideoService.GetYouTubeIFrame(videoId, false, time == 0 ? 0 : time).Html,
+                        App.VideoService.GetYouTubeIFrame(videoId, false, time).Html,
                         "text/html",
                         "UTF-8",
                         null
@@ -345,8 +345,7 @@ namespace News.Droid.Renderers
                 // The flag changes before the script runs, so it shows the requested state even if
                 // the call fails.
                 _isPlaying = true;
-                JavascriptResult r = new JavascriptResult();
-                _webView.EvaluateJavascript("invokePlayVideo()", r);
+                _webView.EvaluateJavascript("invokePlayVideo()", new JavascriptResult());
             }
             catch (Java.Lang.Exception e)
             {
@@ -359,8 +358,7 @@ namespace News.Droid.Renderers
             try
             {
                 _isPlaying = false;
-                JavascriptResult r = new JavascriptResult();
-                _webView.EvaluateJavascript("invokePauseVideo()", r);
+                _webView.EvaluateJavascript("invokePauseVideo()", new JavascriptResult());
             }
             catch (Java.Lang.Exception e)
             {
@@ -373,8 +371,7 @@ namespace News.Droid.Renderers
             try
             {
                 _isPlaying = false;
-                JavascriptResult r = new JavascriptResult();
-                _webView.EvaluateJavascript("invokeStopVideo()", r);
+                _webView.EvaluateJavascript("invokeStopVideo()", new JavascriptResult());
             }
             catch (Java.Lang.Exception e)
             {
@@ -386,8 +383,7 @@ namespace News.Droid.Renderers
         {
             try
             {
-                JavascriptResult r = new JavascriptResult();
-                _webView.EvaluateJavascript("invokeGetCurrentTime()", r);
+                _webView.EvaluateJavascript("invokeGetCurrentTime()", new JavascriptResult());
             }
             catch (Java.Lang.Exception e)
             {

@@ -130,9 +130,7 @@ namespace News.Droid.Renderers
 
                 var jsonString = this._firebaseRemoteConfig.GetString(key);
 
-                var @object = JsonConvert.DeserializeObject<T>(jsonString);
-
-                return @object;
+                return JsonConvert.DeserializeObject<T>(jsonString);
             }
             catch (Exception ex)
             {
@@ -153,13 +151,11 @@ namespace News.Droid.Renderers
             {
                 var jsonString = this._firebaseRemoteConfig.GetString(key);
 
-                var @object = JsonConvert.DeserializeObject<T>(jsonString);
-
-                return @object;
+                return JsonConvert.DeserializeObject<T>(jsonString);
             }
             catch (Exception ex)
             {
-                App.ExceptionDescription(TAG, "GetRemoteObject", ex);
+                App.ExceptionDescription(TAG, "GetNonAsyncRemoteObject", ex);
             }
 
 
@@ -170,9 +166,7 @@ namespace News.Droid.Renderers
         {
             try
             {
-                var @string = _firebaseRemoteConfig.GetString(key);
-
-                return @string;
+                return _firebaseRemoteConfig.GetString(key);
             }
             catch (Exception ex)
             {
@@ -188,9 +182,7 @@ namespace News.Droid.Renderers
         {
             try
             {
-                var @double = _firebaseRemoteConfig.GetDouble(key);
-
-                return @double;
+                return _firebaseRemoteConfig.GetDouble(key);
             }
             catch (Exception ex)
             {
@@ -204,9 +196,7 @@ namespace News.Droid.Renderers
         {
             try
             {
-                var @bool = _firebaseRemoteConfig.GetBoolean(key);
-
-                return @bool;
+                return _firebaseRemoteConfig.GetBoolean(key);
             }
             catch (Exception ex)
             {
