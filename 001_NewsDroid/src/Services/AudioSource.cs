@@ -195,8 +195,7 @@ namespace News.Droid.Services
             {
                 if (_music != null)
                 {
-                    System.Threading.TimerCallback tc = new System.Threading.TimerCallback(CheckStatus);
-                    _timer = new System.Threading.Timer(tc, new object(), 1000, 1000);
+                    _timer = new System.Threading.Timer(CheckStatus, new object(), 1000, 1000);
                 }
             }
             catch (Exception e)
@@ -361,16 +360,16 @@ namespace News.Droid.Services
         {
             try
             {
-                AudioLiveStream vod = App.GetAudioLiveStream();
-                AudioService player = App.AudioService;
-                Track track = player.CurrentTrack;
+                AudioLiveStream liveStream = App.GetAudioLiveStream();
+                AudioService audioService = App.AudioService;
+                Track track = audioService.CurrentTrack;
 
                 // Podcast mode and the live stream fill the title differently. Podcasts show the
                 // show as the title and the episode as text; the live stream shows artist and
                 // name.
                 bool isPodcastMode = track != null;
 
-                string merge = "";
+                string artwork = "";
                 string artist = "";
                 string name = "";
                 string show = "";
@@ -378,16 +377,16 @@ namespace News.Droid.Services
                 if (isPodcastMode)
                 {
                     artist = track.Show;
-                    merge = track.SmallThumbnail;
+                    artwork = track.SmallThumbnail;
                     name = track.CleanTitle;
                     show = track.Show;
                 }
                 else
                 {
-                    merge = vod.artwork;
-                    artist = vod.artist;
-                    name = vod.name;
-                    show = vod.name;
+                    artwork = liveStream.artwork;
+                    artist = liveStream.artist;
+                    name = liveStream.name;
+                    show = liveStream.name;
                 }
 
                 Intent intent = _context.PackageManager.GetLaunchIntentForPackage(_context.PackageName);
@@ -416,19 +415,17 @@ namespace News.Droid.Services
                 // same show reuse the cached bitmap.
                 if (_currentShow != show)
                 {
-                    string logo = vod != null ? vod.logo : string.Empty;
-                    _currentShow = isPodcastMode ? track.Show : vod.name;
+                    string logo = liveStream != null ? liveStream.logo : string.Empty;
+                    _currentShow = isPodcastMode ? track.Show : liveStream.name;
                     // Podcasts use the track thumbnail, while the live stream uses the stream logo
                     // rather than its artwork.
-                    Bitmap defaultBitmap = await GetImageBitmapFromUrl(isPodcastMode ? merge : logo);
-                    _currentArtwork = defaultBitmap;
+                    _currentArtwork = await GetImageBitmapFromUrl(isPodcastMode ? artwork : logo);
                 }
 
                 mBuilder.SetLargeIcon(_currentArtwork);
                 AddButtonActionCompat(mBuilder, isPodcastMode);
 
                 // Setup media style
-                NotificationCompat.Style mediaStyle;
                 AndroidX.Media.App.NotificationCompat.MediaStyle style = new AndroidX.Media.App.NotificationCompat.MediaStyle();
 
                 // The compact view indices must match the order from AddButtonActionCompat. The
@@ -443,8 +440,7 @@ namespace News.Droid.Services
                     style.SetShowActionsInCompactView(0, 1, 2);
                 }
 
-                mediaStyle = style;
-                mBuilder.SetStyle(mediaStyle);
+                mBuilder.SetStyle(style);
 
                 // Creating a channel that already exists is harmless. Sound, vibration, lights and
                 // badge are turned off, so refreshes stay silent.
@@ -470,7 +466,7 @@ namespace News.Droid.Services
             }
             catch (Java.Lang.Exception e)
             {
-                App.ExceptionDescription(_pageName, "GetNotification", e);
+                App.ExceptionDescription(_pageName, "ReturnNotif", e);
                 return null;
             }
         }
@@ -554,7 +550,7 @@ namespace News.Droid.Services
             }
             catch (Java.Lang.Exception e)
             {
-                App.ExceptionDescription(_pageName, "AddPlayPauseActionCompat", e);
+                App.ExceptionDescription(_pageName, "AddButtonActionCompat", e);
             }
         }
     }

@@ -15,7 +15,6 @@ namespace News.Droid.Services
             try
             {
                 string action = intent.Action;
-                ViewNavigationService currentPage = App.NavigationService;
                 // The track is read before dispatch and passed to Prev/Next. It can be null in
                 // live mode.
                 Track track = App.AudioService.CurrentTrack;

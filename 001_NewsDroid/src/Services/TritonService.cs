@@ -53,8 +53,8 @@ namespace News.Droid.Services
         private string TAG = "android_TritonService";
         public SeldaNix _player;
         private AudioManager _audioManager;
-        private MediaSession _mediaSessionCompat;
-        public MediaController _mediaControllerCompat;
+        private MediaSession _mediaSession;
+        public MediaController _mediaController;
         private bool _isLoading;
         private int _currSecs, _endCount, _endLimit = 3, _isSeekingValue, _duration;
         private Track _music;
@@ -70,11 +70,11 @@ namespace News.Droid.Services
         // mode.
         public class MediaSessionCallback : MediaSession.Callback
         {
-            private TritonServiceBinder seldaNixService;
+            private TritonServiceBinder _binder;
 
             public MediaSessionCallback(TritonServiceBinder service)
             {
-                this.seldaNixService = service;
+                _binder = service;
             }
 
             public override void OnPause()
@@ -118,9 +118,9 @@ namespace News.Droid.Services
             }
         }
         // None is reported until a playback state has been published to the session.
-        public PlaybackStateCode MediaPlayerState => _mediaControllerCompat.PlaybackState == null ?
+        public PlaybackStateCode MediaPlayerState => _mediaController.PlaybackState == null ?
                                 PlaybackStateCode.None :
-                                _mediaControllerCompat.PlaybackState.State;
+                                _mediaController.PlaybackState.State;
 
         // _isLoading gates Play, Pause, Seek and Empty, so every path that starts buffering must
         // end it through this method.
@@ -153,7 +153,7 @@ namespace News.Droid.Services
             {
                 CoverReloaded.Invoke(this, e);
                 StartNotification();
-                UpdateMediaMetadataCompat();
+                UpdateMediaMetadata();
             }
         }
 
@@ -206,19 +206,19 @@ namespace News.Droid.Services
         {
             try
             {
-                if (_mediaSessionCompat == null)
+                if (_mediaSession == null)
                 {
                     var intent = new Intent(ApplicationContext, typeof(MainActivity));
                     var pendingIntent = PendingIntent.GetActivity(ApplicationContext, 0, intent, PendingIntentFlags.Immutable);
 
                     _remoteComponentName = new ComponentName(PackageName, new RemoteControlBroadcastReceiver().ComponentName);
-                    _mediaSessionCompat = new MediaSession(ApplicationContext, Constants.AppName);
-                    _mediaControllerCompat = new MediaController(ApplicationContext, _mediaSessionCompat.SessionToken);
+                    _mediaSession = new MediaSession(ApplicationContext, Constants.AppName);
+                    _mediaController = new MediaController(ApplicationContext, _mediaSession.SessionToken);
                 }
 
-                _mediaSessionCompat.Active = true;
-                _mediaSessionCompat.SetCallback(new MediaSessionCallback(binder as TritonServiceBinder));
-                _mediaSessionCompat.SetFlags(MediaSessionFlags.HandlesMediaButtons | MediaSessionFlags.HandlesTransportControls);
+                _mediaSession.Active = true;
+                _mediaSession.SetCallback(new MediaSessionCallback(binder as TritonServiceBinder));
+                _mediaSession.SetFlags(MediaSessionFlags.HandlesMediaButtons | MediaSessionFlags.HandlesTransportControls);
             }
             catch (Exception e)
             {
@@ -287,7 +287,7 @@ namespace News.Droid.Services
                 {
                     return 0;
                 }
-                return (int)(_player.Duration);
+                return _player.Duration;
             }
         }
 
@@ -327,22 +327,22 @@ namespace News.Droid.Services
         // end, so a track without a known length plays until stopped. The episode ends when the
         // position reaches the duration, or when it sits unchanged inside the last two seconds for
         // _endLimit ticks in a row.
-        private bool IsAtTheEnd(int dura, int secs)
+        private bool IsAtTheEnd(int duration, int secs)
         {
             try
             {
-                if (dura != 0)
+                if (duration != 0)
                 {
                     // Inside the final two seconds, a tick with the same position as the previous
-                    // tick counts as a stall, and any movement resets the count. With dura 600:
+                    // tick counts as a stall, and any movement resets the count. With duration 600:
                     // ticks at 598, 598, 598, 598 give _endCount 0, 1, 2, 3, so the fourth tick
                     // reports the end.
-                    if ((dura - 2) <= secs)
+                    if ((duration - 2) <= secs)
                     {
                         _endCount = _currSecs == secs ? _endCount + 1 : 0;
                     }
 
-                    if (dura <= secs)
+                    if (duration <= secs)
                     {
                         return true;
                     }
@@ -395,7 +395,7 @@ namespace News.Droid.Services
                     _player.Play();
                     UpdatePlaybackState(PlaybackStateCode.Playing);
                     StartNotification();
-                    UpdateMediaMetadataCompat();
+                    UpdateMediaMetadata();
                     return;
                 }
                 if (_player == null)
@@ -414,7 +414,7 @@ namespace News.Droid.Services
                         _duration = track.Duration;
                         _endCount = 0;
                     }
-                    if (_mediaSessionCompat == null)
+                    if (_mediaSession == null)
                     {
                         InitMediaSession();
                     }
@@ -442,7 +442,7 @@ namespace News.Droid.Services
 
                         UpdatePlaybackState(PlaybackStateCode.Buffering);
                         AquireWifiLock();
-                        UpdateMediaMetadataCompat();
+                        UpdateMediaMetadata();
                         StartNotification();
 
                         // Tracks with a unique thumbnail use their full artwork. Other tracks use
@@ -451,8 +451,7 @@ namespace News.Droid.Services
                         // The artwork download is awaited before _player.Play(), so a slow image
                         // delays the start of audio. If the download throws, the catch below stops
                         // the stream.
-                        var cover = await GetImageBitmapFromUrl(track != null ? thumb : als.artwork);
-                        Cover = cover;
+                        Cover = await GetImageBitmapFromUrl(track != null ? thumb : als.artwork);
 
                         _player.Play();
                         StartTimer();
@@ -541,13 +540,11 @@ namespace News.Droid.Services
             {
                 // The progress timer runs only for a known track, or for the live radio mode while
                 // it is still loading.
-                var cond = App.AudioService.IsTeleRadyoMode && _isLoading;
-                if (_music != null || cond)
+                if (_music != null || (App.AudioService.IsTeleRadyoMode && _isLoading))
                 {
-                    TimerCallback callback = CheckStatus;
                     // The first tick comes after one second, then one tick per second. Each tick
                     // runs CheckStatus on a thread-pool thread.
-                    _timer = new System.Threading.Timer(callback, new object(), 1000, 1000);
+                    _timer = new System.Threading.Timer(CheckStatus, new object(), 1000, 1000);
                 }
             }
             catch (Exception e)
@@ -588,8 +585,7 @@ namespace News.Droid.Services
                     }
 
                     // SeekTo takes milliseconds, so 90 seconds becomes 90000.
-                    var maxDur = position * 1000;
-                    _player.SeekTo(maxDur);
+                    _player.SeekTo(position * 1000);
                 }
             }
             catch (Exception e)
@@ -624,7 +620,7 @@ namespace News.Droid.Services
                     _player = null;
                 }
                 StopTimer();
-                UnregisterMediaSessionCompat();
+                UnregisterMediaSession();
             }
             catch (Exception e)
             {
@@ -644,9 +640,8 @@ namespace News.Droid.Services
             {
                 if (_player != null)
                 {
-                    var prog = _player.Position;
                     // Integer division truncates, so a position of 125999 ms reports as 125 s.
-                    int value = prog / 1000;
+                    int value = _player.Position / 1000;
                     
                     App.CheckAudioStreamIfStillLoading(value);
 
@@ -704,7 +699,7 @@ namespace News.Droid.Services
         // offers the full set of transport actions.
         private void UpdatePlaybackState(PlaybackStateCode state)
         {
-            if (_mediaSessionCompat == null || _player == null)
+            if (_mediaSession == null || _player == null)
             {
                 return;
             }
@@ -715,7 +710,7 @@ namespace News.Droid.Services
                                             PlaybackState.ActionSkipToPrevious | PlaybackState.ActionSkipToNext |
                                             PlaybackState.ActionPlayPause)
                                 .SetState(state, Position, 1.0f, SystemClock.ElapsedRealtime());
-                _mediaSessionCompat.SetPlaybackState(playbackstateBuilder.Build());
+                _mediaSession.SetPlaybackState(playbackstateBuilder.Build());
 
                 // Raising StatusChanged with Playing (re)starts the one 250 ms Playing loop set up in
                 // the constructor.
@@ -735,7 +730,7 @@ namespace News.Droid.Services
 
         // Builds the notification used on API 26 and later. In the compact view, the live stream
         // shows only play/pause at index 0. Podcasts show previous, play/pause and next at indices
-        // 0 to 2. These indices must match the order in AddPlayPauseActionCompat.
+        // 0 to 2. These indices must match the order in AddPlayPauseAction.
         private Android.App.Notification GetNotification()
         {
             var als = App.GetAudioLiveStream();
@@ -749,7 +744,7 @@ namespace News.Droid.Services
             var style = new Android.App.Notification.MediaStyle();
 
             // Linking the session token lets the system show the lock-screen and media controls.
-            style.SetMediaSession(_mediaSessionCompat.SessionToken);
+            style.SetMediaSession(_mediaSession.SessionToken);
             if (track == null)
             {
                 style.SetShowActionsInCompactView(new[] { 0 });
@@ -772,7 +767,7 @@ namespace News.Droid.Services
                 .SetLargeIcon(Cover)
                 .SetColorized(true);
 
-            AddPlayPauseActionCompat(builder, isPodcastMode);
+            AddPlayPauseAction(builder, isPodcastMode);
 
             return builder.Build();
         }
@@ -790,9 +785,9 @@ namespace News.Droid.Services
                 var isPodcastMode = (track != null);
                 bool uniqueThumbnail = isPodcastMode ? track.IsThumbnailUnique : false;
 
-                string isTitle = isPodcastMode ? track.Show : als.artist;
-                string isHost = isPodcastMode ? track.CleanTitle : als.name;
-                string isArtist = isPodcastMode ? track.Show : als.name;
+                string contentTitle = isPodcastMode ? track.Show : als.artist;
+                string title = isPodcastMode ? track.CleanTitle : als.name;
+                string show = isPodcastMode ? track.Show : als.name;
 
                 var intent = _context.PackageManager.GetLaunchIntentForPackage(_context.PackageName);
                 intent.AddFlags(ActivityFlags.ClearTop);
@@ -806,20 +801,20 @@ namespace News.Droid.Services
 
                 mBuilder.SetSmallIcon(Resource.Drawable.ic_action_play)
                 .SetContentIntent(pendingIntent)
-                .SetContentTitle(isTitle)
-                .SetContentText(isHost)
+                .SetContentTitle(contentTitle)
+                .SetContentText(title)
                 .SetColorized(true)
                 .SetShowWhen(true)
                 .SetOngoing(true)
                 .SetColor((int)color)
                 .SetWhen(milliseconds);
 
-                var flag = (uniqueThumbnail && (isPodcastMode && _title != isHost));
-                if (_show != isArtist || flag)
+                var isNewUniqueEpisode = (uniqueThumbnail && (isPodcastMode && _title != title));
+                if (_show != show || isNewUniqueEpisode)
                 {
                     var artwork = isPodcastMode ? uniqueThumbnail ? track.Artwork : track.SmallThumbnail : null;
                     var logo = App.GetAudioLiveStream()?.logo ?? string.Empty;
-                    await UpdateCurrent(isArtist, isHost, isPodcastMode ? artwork : logo);
+                    await UpdateCurrent(show, title, isPodcastMode ? artwork : logo);
                 }
 
                 mBuilder.SetLargeIcon(_artwork);
@@ -870,28 +865,28 @@ namespace News.Droid.Services
             {
                 if (isPodcastMode)
                 {
-                    builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.rew, "Rew", "com.news.REWIND"));
+                    builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.rew, "Rew", NotificationController.ActionRewind));
                 }
 
                 if (App.IsAudioStreamHalted)
                 {
-                    builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.play, "Play", "com.news.PLAY"));
+                    builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.play, "Play", NotificationController.ActionPlay));
                 }
                 else
                 {
-                    builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.pause, "Pause", "com.news.PAUSE"));
+                    builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.pause, "Pause", NotificationController.ActionPause));
                 }
 
                 if (isPodcastMode)
                 {
-                    builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.forward, "Forward", "com.news.FORWARD"));
+                    builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.forward, "Forward", NotificationController.ActionForward));
                 }
 
-                builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.stop, "Stop", "com.news.STOP"));
+                builder.AddAction(GenerateActionNotificationCompat(Resource.Drawable.stop, "Stop", NotificationController.ActionStop));
             }
             catch (Java.Lang.Exception e)
             {
-                App.ExceptionDescription(TAG, "AddPlayPauseActionCompat", e);
+                App.ExceptionDescription(TAG, "AddButtonActionCompat", e);
             }
         }
 
@@ -903,7 +898,7 @@ namespace News.Droid.Services
             var intent = new Intent(_context, typeof(ServiceIntent));
             intent.SetAction(intentAction);
             PendingIntentFlags flags = PendingIntentFlags.UpdateCurrent;
-            if (intentAction.Equals("com.news.STOP"))
+            if (intentAction.Equals(NotificationController.ActionStop))
             {
                 flags = PendingIntentFlags.CancelCurrent;
             }
@@ -916,7 +911,7 @@ namespace News.Droid.Services
         {
             try
             {
-                if (_mediaSessionCompat == null)
+                if (_mediaSession == null)
                 {
                     return;
                 }
@@ -977,7 +972,7 @@ namespace News.Droid.Services
 
         // Targets this service, so the taps arrive in OnStartCommand. Request code 1 is shared,
         // and the action keeps each intent distinct.
-        private Android.App.Notification.Action GenerateActionCompat(int icon, string title, string intentAction)
+        private Android.App.Notification.Action GenerateAction(int icon, string title, string intentAction)
         {
             var intent = new Intent(ApplicationContext, typeof(TritonService));
             intent.SetAction(intentAction);
@@ -990,25 +985,25 @@ namespace News.Droid.Services
             return new Android.App.Notification.Action.Builder(icon, title, pendingIntent).Build();
         }
 
-        private void AddPlayPauseActionCompat(Android.App.Notification.Builder builder, bool isPodcastMode)
+        private void AddPlayPauseAction(Android.App.Notification.Builder builder, bool isPodcastMode)
         {
             if (isPodcastMode)
             {
-                builder.AddAction(GenerateActionCompat(Resource.Drawable.rew, "Previous", ActionPrevious));
+                builder.AddAction(GenerateAction(Resource.Drawable.rew, "Previous", ActionPrevious));
             }
 
             if (MediaPlayerState == PlaybackStateCode.Playing)
             {
-                builder.AddAction(GenerateActionCompat(Resource.Drawable.pause, "Pause", ActionPause));
+                builder.AddAction(GenerateAction(Resource.Drawable.pause, "Pause", ActionPause));
             }
             else
             {
-                builder.AddAction(GenerateActionCompat(Resource.Drawable.play, "Play", ActionPlay));
+                builder.AddAction(GenerateAction(Resource.Drawable.play, "Play", ActionPlay));
             }
 
             if (isPodcastMode)
             {
-                builder.AddAction(GenerateActionCompat(Resource.Drawable.forward, "Next", ActionNext));
+                builder.AddAction(GenerateAction(Resource.Drawable.forward, "Next", ActionNext));
             }
         }
 
@@ -1026,11 +1021,11 @@ namespace News.Droid.Services
             }
         }
 
-        private void UpdateMediaMetadataCompat()
+        private void UpdateMediaMetadata()
         {
             try
             {
-                if (_mediaSessionCompat == null)
+                if (_mediaSession == null)
                 {
                     return;
                 }
@@ -1040,21 +1035,21 @@ namespace News.Droid.Services
                 var track = audioService.CurrentTrack;
                 var isPodcastMode = (track != null);
 
-                string name = isPodcastMode ? track.Show : als.artist;
-                string artist = isPodcastMode ? track.CleanTitle : als.name;
+                string artist = isPodcastMode ? track.Show : als.artist;
+                string title = isPodcastMode ? track.CleanTitle : als.name;
 
                 // The artist key holds the show or station artist, and the title key holds the
                 // episode title or stream name.
-                builder.PutString(MediaMetadata.MetadataKeyArtist, name)
-                                .PutString(MediaMetadata.MetadataKeyTitle, artist);
+                builder.PutString(MediaMetadata.MetadataKeyArtist, artist)
+                                .PutString(MediaMetadata.MetadataKeyTitle, title);
                 builder.PutBitmap(MediaMetadata.MetadataKeyAlbumArt, Cover);
 
-                _mediaSessionCompat.SetMetadata(builder.Build());
+                _mediaSession.SetMetadata(builder.Build());
 
             }
             catch (Exception e)
             {
-                App.ExceptionDescription(TAG, "UpdateMediaMetadataCompat", e);
+                App.ExceptionDescription(TAG, "UpdateMediaMetadata", e);
             }
         }
 
@@ -1142,21 +1137,21 @@ namespace News.Droid.Services
             }
         }
 
-        private void UnregisterMediaSessionCompat()
+        private void UnregisterMediaSession()
         {
             try
             {
-                if (_mediaSessionCompat != null)
+                if (_mediaSession != null)
                 {
-                    _mediaSessionCompat.SetMetadata(null);
-                    _mediaSessionCompat.Release();
-                    _mediaSessionCompat.Dispose();
-                    _mediaSessionCompat = null;
+                    _mediaSession.SetMetadata(null);
+                    _mediaSession.Release();
+                    _mediaSession.Dispose();
+                    _mediaSession = null;
                 }
             }
             catch (Exception e)
             {
-                App.ExceptionDescription(TAG, "UnregisterMediaSessionCompat", e);
+                App.ExceptionDescription(TAG, "UnregisterMediaSession", e);
             }
         }
 

@@ -31,7 +31,7 @@ namespace News.Droid.Services
         /// <summary>
         /// Page tag passed to every exception report so errors from this service can be told apart.
         /// </summary>
-        string _pageName = "android_AudioSource";
+        string _pageName = "android_TritonSource";
         static Context _context = Application.Context;
         /// <summary>
         /// Channel id shared by the notification builder and the channel created on Android O and
@@ -63,43 +63,43 @@ namespace News.Droid.Services
             {
                 // Play and Pause rebuild the notification afterwards so the middle button flips
                 // between play and pause to match the new state.
-                if (intent.Action == "com.news.PLAY")
+                if (intent.Action == NotificationController.ActionPlay)
                 {
                     Play();
                     RefreshNotification();
                 }
-                else if (intent.Action == "com.news.PAUSE")
+                else if (intent.Action == NotificationController.ActionPause)
                 {
                     Pause();
                     RefreshNotification();
                 }
-                else if (intent.Action == "com.news.PREV")
+                else if (intent.Action == NotificationController.ActionPrev)
                 {
                     // Previous and next are handed to the app with the current track, which is
                     // null once the player has been emptied.
                     App.PrevAudioStream(_music);
                 }
-                else if (intent.Action == "com.news.NEXT")
+                else if (intent.Action == NotificationController.ActionNext)
                 {
                     App.NextAudioStream(_music);
                 }
-                else if (intent.Action == "com.news.REWIND")
+                else if (intent.Action == NotificationController.ActionRewind)
                 {
                     App.RewindAudioStream();
                 }
-                else if (intent.Action == "com.news.FORWARD")
+                else if (intent.Action == NotificationController.ActionForward)
                 {
                     App.ForwardAudioStream();
                 }
-                else if (intent.Action == "com.news.SEEK")
+                else if (intent.Action == NotificationController.ActionSeek)
                 {
                     Seek();
                 }
-                else if (intent.Action == "com.news.EMPTY")
+                else if (intent.Action == NotificationController.ActionEmpty)
                 {
                     EmptiedPlayer();
                 }
-                else if (intent.Action == "com.news.STOP")
+                else if (intent.Action == NotificationController.ActionStop)
                 {
                     Stop();
                     // Removing the foreground state together with its notification lets the system
@@ -204,9 +204,6 @@ namespace News.Droid.Services
                         _duration = oPodcast.Duration;
                     }
 
-                    var isPodcastMode = oPodcast != null;
-                    var context = _context;
-
                     var seldaNixConfig = new Bundle();
                     seldaNixConfig.PutBoolean("timeshift_enabled", true);
                     seldaNixConfig.PutString("stream_url", audioUrl);
@@ -296,10 +293,9 @@ namespace News.Droid.Services
             {
                 if (_music != null)
                 {
-                    System.Threading.TimerCallback callback = new System.Threading.TimerCallback(CheckStatus);
                     // Ticks once per second on a thread-pool thread, not the UI thread; calling
                     // StartTimer again replaces the field without disposing the old timer.
-                    _timer = new System.Threading.Timer(callback, new System.Object(), 1000, 1000);
+                    _timer = new System.Threading.Timer(CheckStatus, new System.Object(), 1000, 1000);
                 }
             }
             catch (System.Exception ex) { App.ExceptionDescription(_pageName, "StartTimer", ex); }
@@ -433,10 +429,9 @@ namespace News.Droid.Services
             {
                 if (player != null)
                 {
-                    var timeSpan = player.Position;
                     // Position is in milliseconds; integer division floors it, so 12999 becomes 12
                     // seconds.
-                    var seconds = timeSpan / 1000;
+                    var seconds = player.Position / 1000;
 
                     App.CheckAudioStreamIfStillLoading(seconds);
                     // Stops here in this mode, before the duration check, so end-of-track handling
@@ -518,11 +513,11 @@ namespace News.Droid.Services
 
                 // A unique thumbnail changes per episode, so a new title forces a reload even when
                 // the show stays the same.
-                var flag = (isUnique && _title != strTitle);
+                var isNewUniqueEpisode = (isUnique && _title != strTitle);
 
                 // Artwork is downloaded only when the show or a unique title changes; otherwise
                 // the cached _artwork is reused.
-                if ((_show != strShow) || flag)
+                if ((_show != strShow) || isNewUniqueEpisode)
                 {
                     var thumbnail = (isPodcastMode) ? (isUnique) ? track.Artwork : track.SmallThumbnail : null;
                     var oBroadcast = App.GetAudioLiveStream();
@@ -535,16 +530,16 @@ namespace News.Droid.Services
 
                 AddButtonActionCompat(mBuilder, isPodcastMode);
 
-                var myMediaStyle = new AndroidX.Media.App.NotificationCompat.MediaStyle();
+                var mediaStyle = new AndroidX.Media.App.NotificationCompat.MediaStyle();
                 // The indices refer to AddButtonActionCompat's order: live adds play/pause, stop;
                 // podcast adds rewind, play/pause, forward, stop. The compact view holds at most
                 // three, so a podcast shows rewind, play/pause and forward there.
                 if (track == null) // always add play/pause for live player
-                    myMediaStyle.SetShowActionsInCompactView(new int[2] { 0, 1 });
+                    mediaStyle.SetShowActionsInCompactView(new int[2] { 0, 1 });
                 else
-                    myMediaStyle.SetShowActionsInCompactView(new int[3] { 0, 1, 2 });
+                    mediaStyle.SetShowActionsInCompactView(new int[3] { 0, 1, 2 });
 
-                mBuilder.SetStyle(myMediaStyle);
+                mBuilder.SetStyle(mediaStyle);
 
                 // Channels are required from O onward; creating the same id again leaves the
                 // existing channel in place.
@@ -570,7 +565,7 @@ namespace News.Droid.Services
             }
             catch (Java.Lang.Exception ex)
             {
-                App.ExceptionDescription(_pageName, "GetNotification", ex);
+                App.ExceptionDescription(_pageName, "ReturnNotif", ex);
                 return null;
             }
         }
@@ -624,7 +619,7 @@ namespace News.Droid.Services
             Intent intent = new Intent(_context, typeof(ServiceIntent));
             intent.SetAction(intentAction);
             var flag = PendingIntentFlags.UpdateCurrent;
-            if (intentAction.Equals("com.news.STOP"))
+            if (intentAction.Equals(NotificationController.ActionStop))
             {
                 flag = PendingIntentFlags.CancelCurrent;
             }
@@ -639,29 +634,29 @@ namespace News.Droid.Services
             try
             {
                 if (isPodcastMode)
-                    builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_rewind, "Rew", "com.news.REWIND"));
+                    builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_rewind, "Rew", NotificationController.ActionRewind));
 
                 // Shows the button for the opposite state: Play while halted, Pause while playing.
                 if (App.IsAudioStreamHalted)
-                    builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_play, "Play", "com.news.PLAY"));
+                    builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_play, "Play", NotificationController.ActionPlay));
                 else
-                    builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_pause, "Pause", "com.news.PAUSE"));
+                    builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_pause, "Pause", NotificationController.ActionPause));
 
                 if (isPodcastMode)
-                    builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_fwd, "Forward", "com.news.FORWARD"));
+                    builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_fwd, "Forward", NotificationController.ActionForward));
 
-                builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_stop, "Stop", "com.news.STOP"));
+                builder.AddAction(GenerateActionCompat(Resource.Drawable.btn_stop, "Stop", NotificationController.ActionStop));
             }
             catch (Java.Lang.Exception ex)
             {
-                App.ExceptionDescription(_pageName, "AddPlayPauseActionCompat", ex);
+                App.ExceptionDescription(_pageName, "AddButtonActionCompat", ex);
             }
         }
 
         private void Player_StateChanged(object sender, SeldaNix.StateChangedEventArgs e)
         {
-            // Buffering ends when the player reports state 203.
-            if (e.P0.State == 203)
+            // Buffering ends when the player reports that it is playing.
+            if (e.P0.State == SeldaNix.StatePlaying)
             {
                 App.NavigationService.OnAudioStreamBuffering(false);
             }
