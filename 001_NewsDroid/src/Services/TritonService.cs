@@ -441,7 +441,7 @@ namespace News.Droid.Services
                         }
 
                         UpdatePlaybackState(PlaybackStateCode.Buffering);
-                        AquireWifiLock();
+                        AcquireWifiLock();
                         UpdateMediaMetadata();
                         StartNotification();
 
@@ -1099,7 +1099,7 @@ namespace News.Droid.Services
             }
         }
 
-        private void AquireWifiLock()
+        private void AcquireWifiLock()
         {
             try
             {
@@ -1116,7 +1116,7 @@ namespace News.Droid.Services
             }
             catch (Exception e)
             {
-                App.ExceptionDescription(TAG, "AquireWifiLock", e);
+                App.ExceptionDescription(TAG, "AcquireWifiLock", e);
             }
         }
 
