@@ -163,8 +163,8 @@ namespace Com.Miredex.Util {
 		[global::Android.Runtime.Register ("getTracker", "(Landroid/content/Context;)Lcom/miredex/util/AnalyticsTracker;", "")]
 		public static unsafe global::Com.Miredex.Util.AnalyticsTracker? GetTracker (global::Android.Content.Context? context)
 		{
-			// The two GetTracker overloads differ only in the trailing Z, which is a Java boolean,
-			// in the signature string, and that suffix selects which Java method runs.
+			// The two GetTracker overloads differ only in the Z, a Java boolean, after the Context in
+			// the signature's parameter list, and that parameter selects which Java method runs.
 			const string __id = "getTracker.(Landroid/content/Context;)Lcom/miredex/util/AnalyticsTracker;";
 			try {
 				global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
