@@ -424,8 +424,8 @@ namespace News.Droid.Services
                         string url = track != null ? track.StreamUrl : als.url;
 
                         Bundle parameters = new Bundle();
-                        parameters.PutBoolean("timeshift_enabled", true);
-                        parameters.PutString("stream_url", url);
+                        parameters.PutBoolean(SeldaNix.SettingsTimeshiftEnabled, true);
+                        parameters.PutString(SeldaNix.SettingsStreamUrl, url);
 
                         // The state handler is attached before Play so the first StatePlaying
                         // clears the buffering flag and applies any pending seek.

@@ -205,8 +205,8 @@ namespace News.Droid.Services
                     }
 
                     var seldaNixConfig = new Bundle();
-                    seldaNixConfig.PutBoolean("timeshift_enabled", true);
-                    seldaNixConfig.PutString("stream_url", audioUrl);
+                    seldaNixConfig.PutBoolean(SeldaNix.SettingsTimeshiftEnabled, true);
+                    seldaNixConfig.PutString(SeldaNix.SettingsStreamUrl, audioUrl);
 
                     // Timeshift lets the live stream be paused and resumed instead of only
                     // restarted.
