@@ -86,7 +86,7 @@ namespace News.Droid
 
             // SetStatusBarColor exists only from API 21. DrawsSystemBarBackgrounds is needed for
             // the colour to apply.
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 Window.AddFlags(WindowManagerFlags.DrawsSystemBarBackgrounds);
                 Window.SetStatusBarColor(Android.Graphics.Color.Black);

@@ -42,7 +42,7 @@ namespace News.Droid
 
             // Notification channels exist only from API 26, so the default channel id and name are
             // set only on those versions.
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 FirebasePushNotificationManager.DefaultNotificationChannelId = "DefaultChannel";
                 FirebasePushNotificationManager.DefaultNotificationChannelName = "General";

@@ -139,7 +139,7 @@ namespace News.Droid.Services
 
                 // The AudioFocusRequest builder path is taken only above API 26; API 26 itself
                 // uses the legacy overload.
-                if ((int)Build.VERSION.SdkInt > 26)
+                if (Build.VERSION.SdkInt > BuildVersionCodes.O)
                 {
                     var attr = new AudioAttributes.Builder()
                         .SetLegacyStreamType(Stream.Music)
@@ -444,7 +444,7 @@ namespace News.Droid.Services
 
                 // Creating a channel that already exists is harmless. Sound, vibration, lights and
                 // badge are turned off, so refreshes stay silent.
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     NotificationChannel notificationChannel = new NotificationChannel(_foregroundChannelId, "Playback", NotificationImportance.Default)
                     {

@@ -920,7 +920,7 @@ namespace News.Droid.Services
 
                 // Registering a channel that already exists leaves it in place, so this is
                 // repeated on every call.
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     var channel = new Android.App.NotificationChannel(ChannelId, "Playback",
                                     NotificationImportance.Low);
@@ -932,7 +932,7 @@ namespace News.Droid.Services
 
                 // API 26 and later use the framework MediaStyle notification. Older versions use
                 // the compat builder.
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     StartForeground(NotificationId, GetNotification());
                     return;

@@ -148,7 +148,7 @@ namespace News.Droid.Services
 
                 // The strict greater-than sends API 26 itself down the legacy path, even though
                 // AudioFocusRequestClass exists from O onward.
-                if ((int)Android.OS.Build.VERSION.SdkInt > (int)Android.OS.BuildVersionCodes.O)
+                if (Android.OS.Build.VERSION.SdkInt > Android.OS.BuildVersionCodes.O)
                 {
                     result = audioManager.RequestAudioFocus(
                         new AudioFocusRequestClass.Builder(AudioFocus.Gain)
@@ -543,7 +543,7 @@ namespace News.Droid.Services
 
                 // Channels are required from O onward; creating the same id again leaves the
                 // existing channel in place.
-                if ((int)Android.OS.Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+                if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     var foregroundChan = new NotificationChannel(_foregroundChannelId, "Playback", NotificationImportance.Default)
                     {
