@@ -56,7 +56,7 @@ namespace News.Droid.Services
         private MediaSession _mediaSession;
         public MediaController _mediaController;
         private bool _isLoading;
-        private int _currSecs, _endCount, _endLimit = 3, _isSeekingValue, _duration;
+        private int _currSecs, _endCount, _endLimit = 3, _pendingSeekPosition, _duration;
         private Track _music;
         private System.Threading.Timer _timer;
         private string _title, _show;
@@ -239,10 +239,10 @@ namespace News.Droid.Services
 
                         SetBuffering(false);
 
-                        if (_isSeekingValue != 0)
+                        if (_pendingSeekPosition != 0)
                         {
-                            Seek(_isSeekingValue);
-                            _isSeekingValue = 0;
+                            Seek(_pendingSeekPosition);
+                            _pendingSeekPosition = 0;
                         }
                         UpdatePlaybackState(PlaybackStateCode.Playing);
                         break;
@@ -579,8 +579,8 @@ namespace News.Droid.Services
                 {
                     if (_isLoading)
                     {
-                        // Zero doubles as "nothing pending" in _isSeekingValue.
-                        _isSeekingValue = position;
+                        // Zero doubles as "nothing pending" in _pendingSeekPosition.
+                        _pendingSeekPosition = position;
                         return;
                     }
 
